@@ -927,18 +927,16 @@ namespace ZALBEZO
         private void CreateObjects()
         {
             // Runs at the start of every datum and conversion path; because the fields are static,
-            // each COM object is created only once per process.
+            // each object is created only once per process.
             if (m_gpsProjection == null)
             {
-                Type type = Type.GetTypeFromCLSID(new Guid("B0200A80-3C4B-4A42-ACC1-F9B11939ED5D"));
-                m_gpsProjection = (GpsProjection)Activator.CreateInstance(type);
+                m_gpsProjection = new GpsProjection();
                 m_gpsProjection.RegistrationCode = "YOUR_GPSTOOLKIT_REGISTRATION_CODE";
             }
 
             if (m_gpsGEGridParameters == null)
             {
-                Type type = Type.GetTypeFromCLSID(new Guid("40506C8D-B61E-46A4-BF60-D9DCF18ADC1A"));
-                m_gpsGEGridParameters = (GpsGridParameters)Activator.CreateInstance(type);
+                m_gpsGEGridParameters = new GpsGridParameters();
 
                 // The geographic grid is loaded with id 4326 and stored in _wgs84Grid; Id is also
                 // set directly so that CheckUTMGPS sees it as defined.
@@ -951,8 +949,7 @@ namespace ZALBEZO
             // CE_DefineUTM, SetUTM or CE_SetGeoRefParams loads one.
             if (m_gpsGridParameters == null)
             {
-                Type type = Type.GetTypeFromCLSID(new Guid("40506C8D-B61E-46A4-BF60-D9DCF18ADC1A"));
-                m_gpsGridParameters = (GpsGridParameters)Activator.CreateInstance(type);
+                m_gpsGridParameters = new GpsGridParameters();
             }
         }
 

@@ -1,0 +1,298 @@
+/*
+ * Collects the options for drawing a terrain profile: the layer and text style the host draws
+ * with (its lists fill the two combo boxes, its current ones selected), the sampling distance
+ * along the path and the vertical exaggeration. Accept refuses an empty layer name and a sampling
+ * distance or exaggeration that is not above zero, then builds LispString, saves the numbers
+ * under the "GEProfile" section of AppConfig.cfg and closes with OK.
+ */
+using System;
+using System.Windows.Forms;
+
+using AMS.Profile;
+
+namespace ZALBEZO
+{
+    /// <summary>
+    /// Options dialog of CE_DrawProfileOptions.
+    /// </summary>
+    public class frmProfile : Form
+    {
+        /// <summary>
+        /// Stays empty until btnAccept_Click builds the list.
+        /// </summary>
+        private string _lispString = "";
+
+        /// <summary>
+        /// The layer combo accepts a typed name, so the profile may go to a new layer; the text
+        /// style must be one of the host's.
+        /// </summary>
+        public frmProfile(string[] layers, string[] textStyles, string currentLayer, string currentStyle)
+        {
+            this.InitializeComponent();
+            Functions.InitHelp();
+            this.TranslateCommand();
+
+            this.cboLayer.Items.AddRange(layers);
+            this.cboLayer.Text = currentLayer;
+            this.cboTextStyle.Items.AddRange(textStyles);
+            this.cboTextStyle.SelectedItem = currentStyle;
+
+            this.LoadSettings();
+        }
+
+        public string LispString
+        {
+            get { return this._lispString; }
+            set { this._lispString = value; }
+        }
+
+        private void btnAccept_Click(object sender, EventArgs e)
+        {
+            if (this.cboLayer.Text.Trim() == "")
+            {
+                MessageBox.Show(Functions.GetTranslatedMessage(1202, "Please enter a layer name."), CEProductNames.MAINPRODUCTNAME, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
+            if (!this.ntxbSamplingDist.ValidNumber)
+            {
+                MessageBox.Show(Functions.GetTranslatedMessage(1223, "Sampling distance must be greater than zero."), CEProductNames.MAINPRODUCTNAME, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
+            if (!this.ntxbVertExag.ValidNumber)
+            {
+                MessageBox.Show(Functions.GetTranslatedMessage(1224, "Vertical exaggeration must be greater than zero."), CEProductNames.MAINPRODUCTNAME, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
+
+            // Order: layer, text style, sampling distance, vertical exaggeration, for example
+            // ("Profile" "Standard" 10 1).
+            this.LispString = "(";
+            this.LispString += "\"" + this.cboLayer.Text.Trim() + "\"";
+            this.LispString += " \"" + this.cboTextStyle.Text + "\"";
+            this.LispString += " " + this.ntxbSamplingDist.DoubleValue.ToString(Interface._cInfoEnUS);
+            this.LispString += " " + this.ntxbVertExag.DoubleValue.ToString(Interface._cInfoEnUS);
+            this.LispString += ")";
+
+            this.DialogResult = DialogResult.OK;
+            this.SaveSettings();
+            this.Close();
+        }
+
+        private void btnHelp_Click(object sender, EventArgs e)
+        {
+            Help.ShowHelp(this, Functions._helpProv.HelpNamespace, HelpNavigator.TopicId, "90");
+        }
+
+        private void SaveSettings()
+        {
+            try
+            {
+                Profile profile = new Xml(Functions.GetAppPath() + "\\AppConfig.cfg");
+                profile.SetValue("GEProfile", "SamplingDistance", this.ntxbSamplingDist.DoubleValue);
+                profile.SetValue("GEProfile", "VerticalExaggeration", this.ntxbVertExag.DoubleValue);
+            }
+            catch
+            { }
+        }
+
+        /// <summary>
+        /// The first missing or unreadable value stops loading; the rest keep their defaults.
+        /// </summary>
+        private void LoadSettings()
+        {
+            try
+            {
+                Profile profile = new Xml(Functions.GetAppPath() + "\\AppConfig.cfg");
+                this.ntxbSamplingDist.DoubleValue = double.Parse((string)profile.GetValue("GEProfile", "SamplingDistance"), Interface._cInfoEnUS);
+                this.ntxbVertExag.DoubleValue = double.Parse((string)profile.GetValue("GEProfile", "VerticalExaggeration"), Interface._cInfoEnUS);
+            }
+            catch
+            { }
+        }
+
+        private void TranslateCommand()
+        {
+            if (Interface._messageDoc != null)
+            {
+                this.Text = Functions.GetTranslatedMessage(1220, "Draw profile");
+                this.btnAccept.Text = Functions.GetTranslatedMessage(5, "Accept");
+                this.btnCancel.Text = Functions.GetTranslatedMessage(6, "Cancel");
+                this.btnHelp.Text = Functions.GetTranslatedMessage(8, "Help...");
+                this.lblLayer.Text = Functions.GetTranslatedMessage(1200, "Layer:");
+                this.lblTextStyle.Text = Functions.GetTranslatedMessage(1201, "Text style:");
+                this.lblSamplingDist.Text = Functions.GetTranslatedMessage(1221, "Sampling distance:");
+                this.lblVertExag.Text = Functions.GetTranslatedMessage(1222, "Vertical exaggeration:");
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (this.components != null))
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// Defaults: sampling distance 10 and vertical exaggeration 1.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.lblLayer = new System.Windows.Forms.Label();
+            this.cboLayer = new System.Windows.Forms.ComboBox();
+            this.lblTextStyle = new System.Windows.Forms.Label();
+            this.cboTextStyle = new System.Windows.Forms.ComboBox();
+            this.lblSamplingDist = new System.Windows.Forms.Label();
+            this.ntxbSamplingDist = new ZALBEZO.NumericTextBox();
+            this.lblVertExag = new System.Windows.Forms.Label();
+            this.ntxbVertExag = new ZALBEZO.NumericTextBox();
+            this.btnAccept = new System.Windows.Forms.Button();
+            this.btnCancel = new System.Windows.Forms.Button();
+            this.btnHelp = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // 
+            // lblLayer
+            // 
+            this.lblLayer.Location = new System.Drawing.Point(12, 15);
+            this.lblLayer.Name = "lblLayer";
+            this.lblLayer.Size = new System.Drawing.Size(130, 18);
+            this.lblLayer.Text = "Layer:";
+            this.lblLayer.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // cboLayer
+            // 
+            this.cboLayer.Location = new System.Drawing.Point(148, 14);
+            this.cboLayer.Name = "cboLayer";
+            this.cboLayer.Size = new System.Drawing.Size(150, 21);
+            this.cboLayer.TabIndex = 0;
+            // 
+            // lblTextStyle
+            // 
+            this.lblTextStyle.Location = new System.Drawing.Point(12, 42);
+            this.lblTextStyle.Name = "lblTextStyle";
+            this.lblTextStyle.Size = new System.Drawing.Size(130, 18);
+            this.lblTextStyle.Text = "Text style:";
+            this.lblTextStyle.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // cboTextStyle
+            // 
+            this.cboTextStyle.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cboTextStyle.Location = new System.Drawing.Point(148, 41);
+            this.cboTextStyle.Name = "cboTextStyle";
+            this.cboTextStyle.Size = new System.Drawing.Size(150, 21);
+            this.cboTextStyle.TabIndex = 1;
+            // 
+            // lblSamplingDist
+            // 
+            this.lblSamplingDist.Location = new System.Drawing.Point(12, 69);
+            this.lblSamplingDist.Name = "lblSamplingDist";
+            this.lblSamplingDist.Size = new System.Drawing.Size(130, 18);
+            this.lblSamplingDist.Text = "Sampling distance:";
+            this.lblSamplingDist.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // ntxbSamplingDist
+            // 
+            this.ntxbSamplingDist.AllowNegative = false;
+            this.ntxbSamplingDist.AllowZero = false;
+            this.ntxbSamplingDist.DecimalPlaces = 2;
+            this.ntxbSamplingDist.Format = "0.00";
+            this.ntxbSamplingDist.DoubleValue = 10D;
+            this.ntxbSamplingDist.Location = new System.Drawing.Point(148, 68);
+            this.ntxbSamplingDist.Name = "ntxbSamplingDist";
+            this.ntxbSamplingDist.Size = new System.Drawing.Size(70, 20);
+            this.ntxbSamplingDist.TabIndex = 2;
+            // 
+            // lblVertExag
+            // 
+            this.lblVertExag.Location = new System.Drawing.Point(12, 96);
+            this.lblVertExag.Name = "lblVertExag";
+            this.lblVertExag.Size = new System.Drawing.Size(130, 18);
+            this.lblVertExag.Text = "Vertical exaggeration:";
+            this.lblVertExag.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // ntxbVertExag
+            // 
+            this.ntxbVertExag.AllowNegative = false;
+            this.ntxbVertExag.AllowZero = false;
+            this.ntxbVertExag.DecimalPlaces = 2;
+            this.ntxbVertExag.Format = "0.00";
+            this.ntxbVertExag.DoubleValue = 1D;
+            this.ntxbVertExag.Location = new System.Drawing.Point(148, 95);
+            this.ntxbVertExag.Name = "ntxbVertExag";
+            this.ntxbVertExag.Size = new System.Drawing.Size(70, 20);
+            this.ntxbVertExag.TabIndex = 3;
+            // 
+            // btnAccept
+            // 
+            this.btnAccept.Location = new System.Drawing.Point(40, 132);
+            this.btnAccept.Name = "btnAccept";
+            this.btnAccept.Size = new System.Drawing.Size(67, 26);
+            this.btnAccept.TabIndex = 4;
+            this.btnAccept.Text = "Accept";
+            this.btnAccept.UseVisualStyleBackColor = true;
+            this.btnAccept.Click += new System.EventHandler(this.btnAccept_Click);
+            // 
+            // btnCancel
+            // 
+            this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnCancel.Location = new System.Drawing.Point(123, 132);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new System.Drawing.Size(67, 26);
+            this.btnCancel.TabIndex = 5;
+            this.btnCancel.Text = "Cancel";
+            this.btnCancel.UseVisualStyleBackColor = true;
+            // 
+            // btnHelp
+            // 
+            this.btnHelp.Location = new System.Drawing.Point(206, 132);
+            this.btnHelp.Name = "btnHelp";
+            this.btnHelp.Size = new System.Drawing.Size(67, 26);
+            this.btnHelp.TabIndex = 6;
+            this.btnHelp.Text = "Help...";
+            this.btnHelp.UseVisualStyleBackColor = true;
+            this.btnHelp.Click += new System.EventHandler(this.btnHelp_Click);
+            // 
+            // frmProfile
+            // 
+            this.AcceptButton = this.btnAccept;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.CancelButton = this.btnCancel;
+            this.ClientSize = new System.Drawing.Size(314, 170);
+            this.Controls.Add(this.lblLayer);
+            this.Controls.Add(this.cboLayer);
+            this.Controls.Add(this.lblTextStyle);
+            this.Controls.Add(this.cboTextStyle);
+            this.Controls.Add(this.lblSamplingDist);
+            this.Controls.Add(this.ntxbSamplingDist);
+            this.Controls.Add(this.lblVertExag);
+            this.Controls.Add(this.ntxbVertExag);
+            this.Controls.Add(this.btnAccept);
+            this.Controls.Add(this.btnCancel);
+            this.Controls.Add(this.btnHelp);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "frmProfile";
+            this.ShowInTaskbar = false;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.Text = "Draw profile";
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        private System.ComponentModel.IContainer components = null;
+        private System.Windows.Forms.Label lblLayer;
+        private System.Windows.Forms.ComboBox cboLayer;
+        private System.Windows.Forms.Label lblTextStyle;
+        private System.Windows.Forms.ComboBox cboTextStyle;
+        private System.Windows.Forms.Label lblSamplingDist;
+        private NumericTextBox ntxbSamplingDist;
+        private System.Windows.Forms.Label lblVertExag;
+        private NumericTextBox ntxbVertExag;
+        private System.Windows.Forms.Button btnAccept;
+        private System.Windows.Forms.Button btnCancel;
+        private System.Windows.Forms.Button btnHelp;
+    }
+}
