@@ -2764,7 +2764,8 @@ namespace ZALBEZO
 
         public double[] CE_ReadWorldFile(string wFileName)
         {
-            // Splits the file on CR, LF and tab and parses the first six entries as the six
+            // Splits the file on CR, LF and tab, skipping the empty entries that a CR LF pair
+            // leaves, and parses the first six entries as the six
             // world-file parameters; a missing file, fewer than six entries or any unparseable
             // entry returns null. Parsing uses the current culture.
             double[] geoParams = new double[6];
@@ -2775,7 +2776,7 @@ namespace ZALBEZO
             }
             string wFileContent = File.ReadAllText(wFileName);
             char[] chars = new char[3] { (char)13, (char)10, (char)9 };
-            string[] textParams = wFileContent.Split(chars);
+            string[] textParams = wFileContent.Split(chars, StringSplitOptions.RemoveEmptyEntries);
 
             if (textParams.Length == 0 || textParams.Length < 6)
             {
@@ -3088,7 +3089,9 @@ namespace ZALBEZO
             double[] res = new double[2];
 
             // The forward steps match UTMtoLL before projection: shift by the origin, scale, then
-            // rotate about _ptScale.
+            // rotate about _ptScale, and the grid point is returned; the inverse of CE_UTMtoDWG.
+            // Example: origin (500000, 4000000), scale 2 and theta 0 turn (10, 20) into
+            // (500020, 4000040).
             CPointXY tempPt = new CPointXY(xUTM, yUTM);
             tempPt += _vecOrigin;
 
@@ -3104,9 +3107,6 @@ namespace ZALBEZO
 
             res[0] = tempPt.X;
             res[1] = tempPt.Y;
-
-            res[0] = xUTM;
-            res[1] = yUTM;
 
             return res;
         }
@@ -3597,14 +3597,14 @@ namespace ZALBEZO
 
         public int CE_SetMeshOpenPolylineSelected()
         {
-            // Returns 0 when the form is missing or disposed; otherwise it sets ClosedPolySelected
+            // Returns 0 when the form is missing or disposed; otherwise it sets OpenPolySelected
             // on the form.
             if (this.PolygonForm == null || this.PolygonForm.IsDisposed)
             {
                 return 0;
             }
 
-            this.PolygonForm.ClosedPolySelected = true;
+            this.PolygonForm.OpenPolySelected = true;
 
             return 1;
         }
@@ -3656,6 +3656,63 @@ namespace ZALBEZO
             // CE_WriteKmlFile writes it out, so this must run first.
             this._m_geKmlDom = new geDocument();
             this._m_geKmlDom.Name = docName;
+        }
+
+        [ComVisible(true)]
+        public void CE_AddNewKmlGEStyle(
+            string styleName, Int32 linR, Int32 linG, Int32 linB, int linA, double widthPixels)
+        {
+            // A shared line style of the document; the draw calls refer to it as "#" + styleName.
+            geStyle geStl = new geStyle(styleName);
+
+            geStl.LineStyle = new geLineStyle();
+            geStl.LineStyle.Color = new geColor(linA, linR, linG, linB);
+            geStl.LineStyle.Width = widthPixels;
+
+            this._m_geKmlDom.Styles.Add(geStl);
+        }
+
+        [ComVisible(true)]
+        public void CE_AddNewKmlPolygonGEStyle(
+            string styleName, Int32 linR, Int32 linG, Int32 linB, int linA, double widthPixels,
+            Int32 polR, Int32 polG, Int32 polB, int polA, Int32 fillPolygon, Int32 outlinePolygon)
+        {
+            // The outline takes the line colour and width, the inside the polygon colour; fill
+            // and outline are drawn only when their flag is 1.
+            geStyle geStl = new geStyle(styleName);
+
+            geStl.LineStyle = new geLineStyle();
+            geStl.LineStyle.Color = new geColor(linA, linR, linG, linB);
+            geStl.LineStyle.Width = widthPixels;
+
+            geStl.PolyStyle = new gePolyStyle();
+            geStl.PolyStyle.Color = new geColor(polA, polR, polG, polB);
+            geStl.PolyStyle.Fill = (fillPolygon == 1);
+            geStl.PolyStyle.Outline = (outlinePolygon == 1);
+
+            this._m_geKmlDom.Styles.Add(geStl);
+        }
+
+        [ComVisible(true)]
+        public void CE_AddNewKmlPointGEStyle(
+            string styleName, Int32 pointR, Int32 pointG, Int32 pointB, int pointA, double scale,
+            Int32 pointTagR, Int32 pointTagG, Int32 pointTagB, Int32 pointTag, double scaleTag,
+            string iconLink)
+        {
+            // The icon is the image at iconLink tinted with the point colour; the label (the
+            // point's name) takes the tag colour, pointTag being its alpha, and scaleTag its size.
+            geStyle geStl = new geStyle(styleName);
+
+            geStl.IconStyle = new geIconStyle();
+            geStl.IconStyle.Color = new geColor(pointA, pointR, pointG, pointB);
+            geStl.IconStyle.Scale = scale;
+            geStl.IconStyle.Icon = new geIcon(iconLink);
+
+            geStl.LabelStyle = new geLabelStyle();
+            geStl.LabelStyle.Color = new geColor(pointTag, pointTagR, pointTagG, pointTagB);
+            geStl.LabelStyle.Scale = scaleTag;
+
+            this._m_geKmlDom.Styles.Add(geStl);
         }
 
         [ComVisible(true)]
@@ -3782,6 +3839,29 @@ namespace ZALBEZO
             gePlmrk.Description = pointDescription;
 
             this._m_geKmlDom.Features.Add(gePlmrk);
+        }
+
+        [ComVisible(true)]
+        public void CE_DrawKmlImageGE(
+            string imageFileName, string imageName, string description, double latNorth, double latSouth,
+            double longEast, double longWest, int alfa, double rotation)
+        {
+            // The edges arrive already in degrees, so no conversion is made; the image keeps its
+            // own colours (white) and alfa sets its transparency.
+            geGroundOverlay geOverlay = new geGroundOverlay();
+
+            geOverlay.Icon = new geIcon(imageFileName);
+            geOverlay.Color = new geColor(alfa, 255, 255, 255);
+
+            geLatLonBox geBox = new geLatLonBox(new geAngle90(latNorth), new geAngle90(latSouth),
+                                                new geAngle180(longEast), new geAngle180(longWest));
+            geBox.Rotation = rotation;
+
+            geOverlay.LatLonBox = geBox;
+            geOverlay.Name = imageName;
+            geOverlay.Description = description;
+
+            this._m_geKmlDom.Features.Add(geOverlay);
         }
 
         [ComVisible(true)]

@@ -48,19 +48,22 @@ namespace ZALBEZO
 
         private void btnAccept_Click(object sender, EventArgs e)
         {
+            string message = null;
             if (this.cboLayer.Text.Trim() == "")
             {
-                MessageBox.Show(Functions.GetTranslatedMessage(1202, "Please enter a layer name."), CEProductNames.MAINPRODUCTNAME, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                return;
+                message = Functions.GetTranslatedMessage(1202, "Please enter a layer name.");
             }
-            if (!this.ntxbSamplingDist.ValidNumber)
+            else if (!this.ntxbSamplingDist.ValidNumber)
             {
-                MessageBox.Show(Functions.GetTranslatedMessage(1223, "Sampling distance must be greater than zero."), CEProductNames.MAINPRODUCTNAME, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                return;
+                message = Functions.GetTranslatedMessage(1223, "Sampling distance must be greater than zero.");
             }
-            if (!this.ntxbVertExag.ValidNumber)
+            else if (!this.ntxbVertExag.ValidNumber)
             {
-                MessageBox.Show(Functions.GetTranslatedMessage(1224, "Vertical exaggeration must be greater than zero."), CEProductNames.MAINPRODUCTNAME, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                message = Functions.GetTranslatedMessage(1224, "Vertical exaggeration must be greater than zero.");
+            }
+            if (message != null)
+            {
+                MessageBox.Show(message, CEProductNames.MAINPRODUCTNAME, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
 

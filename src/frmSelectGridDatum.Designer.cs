@@ -103,13 +103,13 @@ namespace ZALBEZO
             // 
             // qryGridsBindingSource
             // 
-            this.qryGridsBindingSource.DataMember = "qryGrids";
-            this.qryGridsBindingSource.DataSource = this.pelteLinDataSetBindingSource;
             // 
             // pelteLinDataSetBindingSource
             // 
             this.pelteLinDataSetBindingSource.DataSource = this.pelteLinDataSet;
             this.pelteLinDataSetBindingSource.Position = 0;
+            this.qryGridsBindingSource.DataSource = this.pelteLinDataSetBindingSource;
+            this.qryGridsBindingSource.DataMember = "qryGrids";
             // 
             // pelteLinDataSet
             // 
