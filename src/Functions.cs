@@ -84,10 +84,14 @@ namespace ZALBEZO
 
         /// <summary>
         /// absPath relative to the folder of the reference file refPath, as "..\dir\file"; "" when
-        /// the two lie on different drives or roots.
+        /// the reference has no folder or the two lie on different drives or roots.
         /// </summary>
         public static string RelativePathFromAbsPath(string absPath, string refPath)
         {
+            if (string.IsNullOrEmpty(Path.GetDirectoryName(refPath)))
+            {
+                return "";
+            }
             Uri baseUri = new Uri(Path.GetDirectoryName(Path.GetFullPath(refPath)) + Path.DirectorySeparatorChar);
             Uri fileUri = new Uri(Path.GetFullPath(absPath));
             if (Path.GetPathRoot(baseUri.LocalPath) != Path.GetPathRoot(fileUri.LocalPath))

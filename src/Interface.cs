@@ -83,7 +83,7 @@ namespace ZALBEZO
         private bool _cancel;
         /// <summary>
         /// Grid parameter objects are held as plain object so they can be passed by ref to
-        /// GpsProjection.TransformGrid; _wgs84Grid is set once in CreateObjects, and _utmGrid is
+        /// GpsProjection.TransformGrid; _wgs84Grid is set in CreateObjects, and _utmGrid is
         /// set whenever a datum is loaded.
         /// </summary>
         private object _wgs84Grid;
@@ -938,13 +938,13 @@ namespace ZALBEZO
             {
                 m_gpsGEGridParameters = new GpsGridParameters();
 
-                // The geographic grid is loaded with id 4326 and stored in _wgs84Grid; Id is also
-                // set directly so that CheckUTMGPS sees it as defined.
+                // The geographic grid is loaded with id 4326; Id is also set directly so that
+                // CheckUTMGPS sees it as defined.
                 m_gpsGEGridParameters.LoadFromId(4326);
                 m_gpsGEGridParameters.Id = 4326;
-
-                _wgs84Grid = m_gpsGEGridParameters;
             }
+            // Every instance keeps the shared geographic grid in _wgs84Grid.
+            _wgs84Grid = m_gpsGEGridParameters;
             // The projected grid starts with no datum loaded, and CheckUTMGPS rejects it until
             // CE_DefineUTM, SetUTM or CE_SetGeoRefParams loads one.
             if (m_gpsGridParameters == null)

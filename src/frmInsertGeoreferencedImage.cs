@@ -368,7 +368,7 @@ namespace ZALBEZO
                       //Get relative path
                       string strRelPath;
                       // An empty result is treated as failure for this file.
-                      strRelPath = Functions.RelativePathFromAbsPath(dlg.FileNames[i], _strDWGFolder + "\\x");
+                      strRelPath = Functions.RelativePathFromAbsPath(dlg.FileNames[i], System.IO.Path.Combine(_strDWGFolder, "x"));
                       if (strRelPath == string.Empty)
                       {
                           System.Windows.Forms.MessageBox.Show(Interface.GetAcadWindow(_intHwnd), Functions.GetTranslatedMessage(586, "Relative path cannot be assigned.") + " " + Functions.GetTranslatedMessage(587, "File") + ": " + dlg.FileNames[i], Functions.GetTranslatedMessage(588, "Insert georeferenced image"), MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -23,10 +23,6 @@ namespace ZALBEZO.Tests
         {
             _savedCfg = File.Exists(_cfg) ? File.ReadAllBytes(_cfg) : null;
             File.Delete(_cfg);
-            // Interface keeps the geographic grid in an instance field that CreateObjects sets only
-            // while the shared static grid is still null; clearing it lets each test's Interface
-            // get its own, as the first Interface of a host does.
-            Interface.m_gpsGEGridParameters = null;
         }
 
         public void Dispose()

@@ -45,9 +45,6 @@ namespace ZALBEZO.Tests
         private static Interface NewGlobe()
         {
             var iface = new Interface();
-            // CreateObjects gives an instance its geographic grid only while the shared one is
-            // unset, as in a host that makes one Interface per process.
-            Interface.m_gpsGEGridParameters = null;
             Assert.Equal(1, iface.CE_SetGeoRefParams(new double[] { 500000, 4000000, 0, Scale, 32630 }));
             GlobePage.PlayOnce(iface);
             using (CancelAfter(iface))

@@ -34,9 +34,6 @@ namespace ZALBEZO.Tests
         {
             Interface iface = new Interface();
             iface.CE_InitCE();
-            // CreateObjects gives an instance the geographic grid only while the shared one is
-            // unset, as in a host that makes one Interface per process.
-            Interface.m_gpsGEGridParameters = null;
             Assert.Equal(1, iface.CE_SetGeoRefParams(new double[] { 440000, 4470000, 0.3, 2, 32630 }));
             return iface;
         }

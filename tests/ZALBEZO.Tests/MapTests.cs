@@ -29,9 +29,6 @@ namespace ZALBEZO.Tests
         {
             _savedCfg = File.Exists(_cfg) ? File.ReadAllBytes(_cfg) : null;
             File.Delete(_cfg);
-            // CreateObjects hands the static geographic grid to _wgs84Grid only when it creates
-            // it, so only the first Interface of the process could convert; start afresh.
-            Interface.m_gpsGEGridParameters = null;
         }
 
         public void Dispose()
