@@ -459,9 +459,18 @@ namespace ZALBEZO.Tests
         [Fact]
         public void CheckGEPluginDLLVersion_PluginNotRegistered_OffersDownloadAndGivesFalse()
         {
-            // The answer No (the box closed) starts no download.
-            Ui.WhenShown<Form>(box => box.Close());
+            // Closing the box (not Yes) starts no download. Mono's message box is a MessageBoxForm.
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                if (box == null) return;
+                timer.Stop();
+                box.Close();
+            };
+            timer.Start();
             Assert.False(new Interface().CE_CheckGEPluginDLLVersion());
+            timer.Dispose();
         }
     }
 }
