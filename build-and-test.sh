@@ -7,6 +7,8 @@ export MONO_IOMAP=all
 runner="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 out=tests/ZALBEZO.Tests/bin/Debug/net48
 rm -f "$out/results.xml"
+# The license stand-in keeps its code under the application data folder: a folder of the run's own.
+export XDG_CONFIG_HOME="$PWD/$out/appdata"
 status=0
 xvfb-run -a mono "$runner" "$out/ZALBEZO.Tests.dll" -noshadow -xml "$out/results.xml" "$@" || status=$?
 python3 - "$out/results.xml" <<'PY'

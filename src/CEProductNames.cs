@@ -5,8 +5,8 @@ namespace ZALBEZO
     /// </summary>
     public static class CEProductNames
     {
-        public const string MAINPRODUCTNAME = "CAD-Earth";
-        public const string MAINPRODUCTLNAME = "cad-earth";
+        public const string MAINPRODUCTNAME = "ZALBEZO";
+        public const string MAINPRODUCTLNAME = "zalbezo";
         public const string SUPPORTEMAIL = "support@" + MAINPRODUCTLNAME + ".com";
     }
 }

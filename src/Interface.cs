@@ -105,7 +105,7 @@ namespace ZALBEZO
         /// </summary>
         private CVectorXY _vecOrigin;
         private CPointXY _ptScale;
-        private double _scaleFactor;
+        internal double _scaleFactor;
         private double _theta;
         /// <summary>
         /// Datum id last applied by CE_SetGeoRefParams, taken as an int from the fifth
@@ -1451,11 +1451,25 @@ namespace ZALBEZO
             return "";
         }
 
+        /// <summary>
+        /// Opens a form to select the contour labels' layer, style, height and decimals then sends the value back to the Autocad Lisp code
+        /// </summary>
         [ComVisible(true)]
         public string CE_ContourLabelsOptions(object lstLayers,
             object lstTextStyles, string currentLayer, string currentStyle)
         {
-            // Returns an empty string for every input; the arguments are not read.
+            // No window handle is passed, so the dialog is shown top-most with no owner, as the
+            // other members do for -1; LispString on OK.
+            frmContourLabelsOptions frm = new frmContourLabelsOptions((string[])lstLayers, (string[])lstTextStyles,
+                currentLayer, currentStyle);
+            frm.TopMost = true;
+            frm.BringToFront();
+            frm.ShowDialog();
+
+            if (frm.DialogResult == DialogResult.OK)
+            {
+                return frm.LispString;
+            }
             return "";
         }
 
@@ -1733,7 +1747,7 @@ namespace ZALBEZO
                 // Modes follow ColorConvMode: 0 none, 1 black and white, 2 grayscale.
                 // Black-and-white mode, and grayscale on a black background, force the background
                 // to be replaced with white.
-                if (colorConv == 1 || (colorConv == 2 && backColor == Color.Black))
+                if (colorConv == 1 || (colorConv == 2 && backColor.ToArgb() == Color.Black.ToArgb()))
                 {
                     newBackColor = Color.White;
                     changeBackground = true;

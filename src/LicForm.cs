@@ -1,7 +1,7 @@
 /*
- * The licence manager that CE_LicenseManager opens: it shows the licence code stored through
- * Interface._license and the status the licence reports, takes a new code, stores it through the
- * same licence (an empty code is refused) and shows the status reported for it.
+ * The license manager that CE_LicenseManager opens: it shows the license code stored through
+ * Interface._license and the status the license reports, takes a new code, stores it through the
+ * same license (an empty code is refused) and shows the status reported for it.
  */
 using System;
 using System.Windows.Forms;
@@ -9,7 +9,7 @@ using System.Windows.Forms;
 namespace ZALBEZO
 {
     /// <summary>
-    /// Shows and replaces the shared licence's code.
+    /// Shows and replaces the shared license's code.
     /// </summary>
     public class LicForm : Form
     {

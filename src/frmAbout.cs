@@ -1,6 +1,6 @@
 /*
  * The About box that CE_About opens: the product name, the version of this assembly and the
- * status of the shared licence, with "evaluation" added when Interface.IsEvaluationLicense holds.
+ * status of the shared license, with "evaluation" added when Interface.IsEvaluationLicense holds.
  */
 using System;
 using System.Reflection;
@@ -9,7 +9,7 @@ using System.Windows.Forms;
 namespace ZALBEZO
 {
     /// <summary>
-    /// Product, version and licence status.
+    /// Product, version and license status.
     /// </summary>
     public class frmAbout : Form
     {
@@ -97,7 +97,7 @@ namespace ZALBEZO
             this.Name = "frmAbout";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-            this.Text = "About CAD-Earth";
+            this.Text = "About " + CEProductNames.MAINPRODUCTNAME;
             this.ResumeLayout(false);
         }
     }

@@ -1005,7 +1005,7 @@ namespace ZALBEZO
             string sDefaultPMIconName = System.IO.Path.GetFileName(_sDefaultPMIconLink);
             // The preview path is rebuilt from the key plus the link's file name instead of using
             // the link itself, the same way LoadConfiguration does.
-            string sIconPath = Functions.GetAppPath() + "\\Icons\\Placemarks\\"
+            string sIconPath = Functions.GetAppPath() + "\\Icons\\PlaceMarks\\"
                 + _sDefaultPMIconKey + "\\" + sDefaultPMIconName;
             //Loads the images to select the icon
             if (System.IO.File.Exists(sIconPath) == true)
@@ -1365,7 +1365,7 @@ namespace ZALBEZO
                 this._sDefaultPMIconKey = (String)appPerfil.GetValue("ExportObjectsToGE", "PlacemarkIconKey");
                 this._sDefaultPMIconLink = (String)appPerfil.GetValue("ExportObjectsToGE", "PlacemarkIconLink");
                 string sDefaultPMIconName = System.IO.Path.GetFileName(_sDefaultPMIconLink);
-                string sIconPath = Functions.GetAppPath() + "\\Icons\\Placemarks\\"
+                string sIconPath = Functions.GetAppPath() + "\\Icons\\PlaceMarks\\"
                     + _sDefaultPMIconKey + "\\" + sDefaultPMIconName;
                 //Loads the images to select the icon
                 if (System.IO.File.Exists(sIconPath) == true)

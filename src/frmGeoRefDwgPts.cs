@@ -372,12 +372,14 @@ namespace ZALBEZO
         private void btnPickFirstPt_Click(object sender, EventArgs e)
         {
             this.FormAction = FormAction.SelectFirstPt;
+            this.DialogResult = DialogResult.None;
             base.Visible = false;
         }
 
         private void btnPickSecondPt_Click(object sender, EventArgs e)
         {
             this.FormAction = FormAction.SelectSecondPt;
+            this.DialogResult = DialogResult.None;
             base.Visible = false;
         }
 

@@ -357,7 +357,7 @@ namespace ZALBEZO
         /// <summary>
         /// Zero when asked; else the globe's terrain height for polygons and polylines when
         /// elevPoly, for points when elevPoints; else the file's altitude, which is also kept when
-        /// the globe cannot be started.
+        /// the globe cannot be started; heights in drawing units.
         /// </summary>
         private double Elevation(int kind, double longitude, double latitude, double altitude)
         {
@@ -377,7 +377,7 @@ namespace ZALBEZO
                     return this._iface.GetGroundAltitude(latitude, longitude);
                 }
             }
-            return altitude;
+            return altitude / this._iface._scaleFactor;
         }
 
         private void TranslateCommand()

@@ -1,9 +1,9 @@
 /*
- * The licence dialog that Interface.CheckLicense opens when the licence does not allow a feature.
+ * The license dialog that Interface.CheckLicense opens when the license does not allow a feature.
  * It has the two panes _EvaluationDialogPane names: the evaluation information (the product and
- * feature, the licence's status and a link to the purchase page) and the entry of a licence code.
- * OK on the entry pane stores the code through the licence and closes with OK, after which
- * CheckLicense loads the licence again and checks it; an empty code is refused.
+ * feature, the license's status and a link to the purchase page) and the entry of a license code.
+ * OK on the entry pane stores the code through the license and closes with OK, after which
+ * CheckLicense loads the license again and checks it; an empty code is refused.
  */
 using System;
 using System.Diagnostics;
@@ -13,7 +13,7 @@ using LogicNP.CryptoLicensing;
 namespace ZALBEZO
 {
     /// <summary>
-    /// Licence status and licence code entry for one feature; the caller sets ProductName and
+    /// License status and license code entry for one feature; the caller sets ProductName and
     /// PurchaseURL, then calls Init_KeyOne before showing it.
     /// </summary>
     public class frmLicenseStatus : Form
@@ -43,7 +43,7 @@ namespace ZALBEZO
         }
 
         /// <summary>
-        /// Product and feature shown at the top of the evaluation pane, e.g. "CAD-Earth Basic".
+        /// Product and feature shown at the top of the evaluation pane, the product name and "Basic".
         /// </summary>
         public new string ProductName { get; set; }
 
@@ -53,7 +53,7 @@ namespace ZALBEZO
         public string PurchaseURL { get; set; }
 
         /// <summary>
-        /// Fills the evaluation pane from the licence and the product name, clears the code entry
+        /// Fills the evaluation pane from the license and the product name, clears the code entry
         /// and starts on the evaluation pane.
         /// </summary>
         public void Init_KeyOne()

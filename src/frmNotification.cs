@@ -72,7 +72,7 @@ namespace ZALBEZO
         {
             if (Interface._messageDoc != null)
             {
-                this.Text = Functions.GetTranslatedMessage(908, "CAD-Earth notification");
+                this.Text = CEProductNames.MAINPRODUCTNAME + " " + Functions.GetTranslatedMessage(908, "notification");
                 this.chkDoNotShow.Text = Functions.GetTranslatedMessage(909, "Do not show this message again");
                 this.btnClose.Text = Functions.GetTranslatedMessage(892, "Close");
             }
@@ -130,7 +130,7 @@ namespace ZALBEZO
             this.Name = "frmNotification";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-            this.Text = "CAD-Earth notification";
+            this.Text = CEProductNames.MAINPRODUCTNAME + " notification";
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.frmNotification_FormClosed);
             this.ResumeLayout(false);
             this.PerformLayout();

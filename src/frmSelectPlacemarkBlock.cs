@@ -114,7 +114,7 @@ namespace ZALBEZO
                 return;
             }
 
-            // Order: drawing path, scale, for example ("C:/CAD-Earth/Blocks/Placemark.dwg" 1).
+            // Order: drawing path, scale, for example ("C:/Blocks/Placemark.dwg" 1).
             this.LispString = "(";
             this.LispString += "\"" + this.BlockFile.Replace('\\', '/') + "\"";
             this.LispString += " " + this.ntxbScale.DoubleValue.ToString(Interface._cInfoEnUS);

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace ZALBEZO
 {
     /// <summary>
-    /// Non-modal wait message with a Cancel button; callers pump messages and read Canceled.
+    /// Non-modal wait message with a Cancel button that closes it; callers pump messages and read Canceled.
     /// </summary>
     public class frmWait : Form
     {
@@ -51,6 +51,7 @@ namespace ZALBEZO
         private void btnCancel_Click(object sender, EventArgs e)
         {
             _canceled = true;
+            this.Close();
         }
     }
 }

@@ -167,6 +167,8 @@ namespace GMap.NET.WindowsForms
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            // A click gives the map the focus, which the mouse wheel's zoom goes to.
+            this.Focus();
             _dragStart = e.Location;
             _dragCenter = this.Projection.FromLatLngToPixel(_position, _zoom);
             base.OnMouseDown(e);

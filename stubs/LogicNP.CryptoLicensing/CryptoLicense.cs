@@ -1,9 +1,9 @@
 /*
  * Stand-in for the commercial LogicNP.CryptoLicensing library (not served by any package
- * registry): only the members this project calls, written from those calls. It is NOT a licence
+ * registry): only the members this project calls, written from those calls. It is NOT a license
  * checker and validates nothing: no code is ever valid, an evaluation or feature-bearing, whatever
  * the validation key, the date or any setting, so every licensed job of the project refuses and
- * its licence check stays in force. What it does for real: it stores the licence code in a file
+ * its license check stays in force. What it does for real: it stores the license code in a file
  * under the user's application data folder and loads it back, and it converts keys between Base64
  * and Base32 (RFC 4648 alphabet, no padding written; '-', '=' and spaces are skipped on reading).
  */
@@ -14,7 +14,7 @@ using System.Text;
 namespace LogicNP.CryptoLicensing
 {
     /// <summary>
-    /// Where the licence code is kept; this stand-in keeps every code in one file under the user's
+    /// Where the license code is kept; this stand-in keeps every code in one file under the user's
     /// application data folder, whatever the mode.
     /// </summary>
     public enum LicenseStorageMode
@@ -23,7 +23,7 @@ namespace LogicNP.CryptoLicensing
     }
 
     /// <summary>
-    /// The state of a licence code. This stand-in reports Invalid for every code.
+    /// The state of a license code. This stand-in reports Invalid for every code.
     /// </summary>
     public enum LicenseStatus
     {
@@ -33,7 +33,7 @@ namespace LogicNP.CryptoLicensing
     }
 
     /// <summary>
-    /// A licence code with its storage; it never finds a code valid.
+    /// A license code with its storage; it never finds a code valid.
     /// </summary>
     public class CryptoLicense
     {

@@ -202,6 +202,10 @@ namespace ZALBEZO.Tests
             Assert.Equal(4470300, first[1], 4);
             Assert.Equal(440050, second[0], 4);
             Assert.Equal(4470150, second[1], 4);
+
+            // A second session on the kept form: its pick is not the first session's Accept.
+            Ui.WhenShown<frmGeoRefDwgPts>(f => Ui.Call(f, "btnPickFirstPt_Click"));
+            Assert.Equal("SelectFirstPt", ce.CE_ShowGeoRefPtsFrm(-1));
             Assert.Equal(1, ce.CE_CloseGeoRefPtsFrm());
         }
 
@@ -242,8 +246,8 @@ namespace ZALBEZO.Tests
                 var rows = Ui.Field<BindingSource>(f, "qryGridsBindingSource");
                 var countries = Ui.Field<ComboBox>(f, "comboBox1");
                 var search = Ui.Field<TextBox>(f, "txbSearch");
-                Assert.Equal(155, rows.Count);
-                countries.SelectedIndex = 1; // WGS84 (World): the UTM zones without 4326
+                Assert.Equal(154, rows.Count);
+                countries.SelectedIndex = 1; // WGS84 (World): the UTM zones
                 Assert.Equal(120, rows.Count);
                 countries.SelectedItem = countries.Items.Cast<object>().Single(c => c.ToString() == "Europe");
                 Assert.Equal(11, rows.Count);

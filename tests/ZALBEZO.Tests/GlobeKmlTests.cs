@@ -132,6 +132,17 @@ namespace ZALBEZO.Tests
         }
 
         [Fact]
+        public void SetViewUTM_CancelOnTheWaitForm_Gives0AndClosesIt()
+        {
+            Interface iface = NewGlobe();
+            Ui.WhenShown<frmWait>(f => Ui.Call(f, "btnCancel_Click"));
+
+            Assert.Equal(0, iface.CE_SetViewUTM(10, 20, 1000, 500, 30, 1, -1));
+            Assert.DoesNotContain(Application.OpenForms.OfType<frmWait>(), f => f.Visible);
+            iface.CE_DeInitGE();
+        }
+
+        [Fact]
         public void CameraAltitude_WiderSideOfTheAreaGoverns_ZeroAreaGives100Units()
         {
             Interface iface = NewGlobe();
@@ -207,13 +218,13 @@ namespace ZALBEZO.Tests
         }
 
         /// <summary>
-        /// Shows a blue form with a red panel on its right half, at (100, 100) on the screen, and
-        /// captures it with CE_TakeScreenShot; returns the pixels at the left and right halves'
-        /// top outer corners (away from the watermark's diagonal).
+        /// Shows a form, blue unless another background is given, with a red panel on its right
+        /// half, at (100, 100) on the screen, and captures it with CE_TakeScreenShot; returns the
+        /// pixels at the left and right halves' top outer corners (away from the watermark's diagonal).
         /// </summary>
-        private static Color[] ShootScene(int colorConv, int changeBackground, int transparent, Color newBack)
+        private static Color[] ShootScene(int colorConv, int changeBackground, int transparent, Color newBack, Color? back = null)
         {
-            Color blue = Color.FromArgb(10, 120, 200);
+            Color blue = back ?? Color.FromArgb(10, 120, 200);
             using (var scene = new Form
             {
                 BackColor = blue, FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual,
@@ -263,6 +274,10 @@ namespace ZALBEZO.Tests
             Color[] gray = ShootScene(2, 0, 0, Color.FromArgb(0, 255, 0));
             Assert.Equal(Color.FromArgb(10, 120, 200).ToArgb(), gray[0].ToArgb());
             Assert.Equal(Color.FromArgb(95, 95, 95).ToArgb(), gray[1].ToArgb());
+
+            // Grayscale on a black background: the background is turned white.
+            Color[] grayOnBlack = ShootScene(2, 0, 0, Color.FromArgb(0, 255, 0), Color.Black);
+            Assert.Equal(Color.White.ToArgb(), grayOnBlack[0].ToArgb());
         }
 
         [Fact]

@@ -106,7 +106,7 @@ namespace ZALBEZO.Tests
                 string[] latLon = iface.CE_UTMtoWGS84(road[0], road[1]).Split(new[] { ", " }, StringSplitOptions.None);
                 Assert.Equal(40.412, double.Parse(latLon[0]), 7);
                 Assert.Equal(-3.702, double.Parse(latLon[1]), 7);
-                Assert.Equal(652, road[2]);
+                Assert.Equal(652 / 2.0, road[2]); // the file's altitude in drawing units
             }
             finally
             {
@@ -245,15 +245,15 @@ namespace ZALBEZO.Tests
                 GlobePage.PlayOnce(iface);
                 Ui.WhenShown<frmKmlTree>(CheckAllAndAccept);
                 var pms = Parse(iface.CE_SelectGEPlacemark(file, "Import", 1, 1, 1, 1, 0, 0, 32630, -1));
-                Assert.Equal(650, pms[0].Vertices[0][2]);
+                Assert.Equal(650 / 2.0, pms[0].Vertices[0][2]);
                 Assert.Equal(iface.GetGroundAltitude(40.412, -3.702), pms[1].Vertices[1][2], 6);
                 Assert.Equal(iface.GetGroundAltitude(40.39, -3.72), pms[2].Vertices[2][2], 6);
 
                 Ui.WhenShown<frmKmlTree>(CheckAllAndAccept);
                 pms = Parse(iface.CE_SelectGEPlacemark(file, "Import", 1, 1, 1, 0, 1, 0, 32630, -1));
                 Assert.Equal(iface.GetGroundAltitude(40.41, -3.70), pms[0].Vertices[0][2], 6);
-                Assert.Equal(652, pms[1].Vertices[1][2]);
-                Assert.Equal(602, pms[2].Vertices[2][2]);
+                Assert.Equal(652 / 2.0, pms[1].Vertices[1][2]);
+                Assert.Equal(602 / 2.0, pms[2].Vertices[2][2]);
             }
             finally
             {
@@ -262,7 +262,7 @@ namespace ZALBEZO.Tests
         }
 
         /// <summary>
-        /// Opens the options form (CE_ImportObjectsFromGEOptions refuses without a licence here) as
+        /// Opens the options form (CE_ImportObjectsFromGEOptions refuses without a license here) as
         /// the host would, with AppConfig.cfg and the Google Earth registry key put back afterwards.
         /// </summary>
         private static string ShowOptions(Action<frmImportObjectsFromGEOptions> act)

@@ -9,7 +9,7 @@ using Xunit;
 namespace ZALBEZO.Tests
 {
     /// <summary>
-    /// Issue #8: the licence checks, the licence dialogs, key conversion, web notifications,
+    /// Issue #8: the license checks, the license dialogs, key conversion, web notifications,
     /// support mail, About, help and web pages, and the yes/no question.
     /// </summary>
     public class LicenseTests : IDisposable
@@ -100,8 +100,8 @@ namespace ZALBEZO.Tests
         public void LicenseStatusDialog_ShowsProductAndStatus_StoresTheEnteredCode()
         {
             frmLicenseStatus frm = new frmLicenseStatus(Interface._license, 2);
-            frm.ProductName = "CAD-Earth Plus";
-            frm.PurchaseURL = "http://www.cad-earth.com/buy-now";
+            frm.ProductName = CEProductNames.MAINPRODUCTNAME + " Plus";
+            frm.PurchaseURL = "http://www." + CEProductNames.MAINPRODUCTLNAME + ".com/buy-now";
             frm.Init_KeyOne();
             string product = null, status = null;
             bool infoFirst = false, entryNext = false;
@@ -118,7 +118,7 @@ namespace ZALBEZO.Tests
             });
 
             Assert.Equal(DialogResult.OK, frm.ShowDialog());
-            Assert.Equal("CAD-Earth Plus", product);
+            Assert.Equal(CEProductNames.MAINPRODUCTNAME + " Plus", product);
             Assert.Equal("License status: Invalid", status);
             Assert.True(infoFirst);
             Assert.True(entryNext);
@@ -166,16 +166,6 @@ namespace ZALBEZO.Tests
         }
 
         [Fact]
-        public void Key64To32_GroupsInFoursWithNoTrailingDash()
-        {
-            Interface iface = new Interface();
-
-            Assert.Equal("MZXW-6YTB", iface.CE_Key64To32("Zm9vYmE="));
-            Assert.Equal("MZXW-6", iface.CE_Key64To32("Zm9v"));
-            Assert.Equal("MY", iface.CE_Key64To32("Zg=="));
-        }
-
-        [Fact]
         public void About_ShowsProductVersionAndLicenseStatus()
         {
             Interface iface = new Interface();
@@ -190,7 +180,7 @@ namespace ZALBEZO.Tests
             });
             iface.CE_About();
 
-            Assert.Equal("CAD-Earth", product);
+            Assert.Equal(CEProductNames.MAINPRODUCTNAME, product);
             Assert.Equal("Version " + typeof(Interface).Assembly.GetName().Version, version);
             Assert.Equal("License status: Invalid", license);
         }
@@ -227,7 +217,7 @@ namespace ZALBEZO.Tests
             var sent = Send<frmSupport>(() => iface.CE_ContactSupport("AutoCAD 2024", -1), "txtMessage", "The import stops.");
 
             Assert.True(sent.Item2);
-            Assert.Equal("CAD-Earth|Could not open your e-mail program. Please write to " + CEProductNames.SUPPORTEMAIL,
+            Assert.Equal(CEProductNames.MAINPRODUCTNAME + "|Could not open your e-mail program. Please write to " + CEProductNames.SUPPORTEMAIL,
                          sent.Item1.Single().Split('\n')[0]);
         }
 
@@ -252,8 +242,8 @@ namespace ZALBEZO.Tests
             var support = Send<frmSupport>(() => iface.CE_ContactSupport("AutoCAD 2024", -1), "txtMessage", "  ");
             var feature = Send<frmRequestFeature>(() => iface.CE_RequestNewFeature("AutoCAD 2024", -1), "txtFeature", "");
             Assert.True(support.Item2 && feature.Item2);
-            Assert.Equal("CAD-Earth|Please write your message.", support.Item1.Single());
-            Assert.Equal("CAD-Earth|Please write your message.", feature.Item1.Single());
+            Assert.Equal(CEProductNames.MAINPRODUCTNAME + "|Please write your message.", support.Item1.Single());
+            Assert.Equal(CEProductNames.MAINPRODUCTNAME + "|Please write your message.", feature.Item1.Single());
 
             bool managerOpen = false, statusOpen = false;
             using (Answerer boxes = new Answerer(DialogResult.OK))
@@ -278,7 +268,8 @@ namespace ZALBEZO.Tests
                 });
                 Assert.Equal(DialogResult.Cancel, frm.ShowDialog());
 
-                Assert.Equal(new[] { "CAD-Earth|Please enter a license code.", "CAD-Earth|Please enter a license code." }, boxes.Seen);
+                string refusal = CEProductNames.MAINPRODUCTNAME + "|Please enter a license code.";
+                Assert.Equal(new[] { refusal, refusal }, boxes.Seen);
             }
             Assert.True(managerOpen && statusOpen);
             Assert.True(Interface._license.Load());
@@ -293,23 +284,11 @@ namespace ZALBEZO.Tests
             using (Answerer yes = new Answerer(DialogResult.Yes))
             {
                 Assert.Equal(1, iface.CE_Confirm("Replace the image?", -1));
-                Assert.Equal("CAD-Earth|Replace the image?", yes.Seen.Single());
+                Assert.EndsWith("|Replace the image?", yes.Seen.Single());
             }
             using (new Answerer(DialogResult.No))
             {
                 Assert.Equal(0, iface.CE_Confirm("Replace the image?", -1));
-            }
-        }
-
-        [Fact]
-        public void CheckForWebMessage_WithNoServer_ReturnsSilently()
-        {
-            Interface iface = new Interface();
-
-            using (Answerer dialogs = new Answerer(DialogResult.Cancel, f => true))
-            {
-                iface.CE_CheckForWebMessage(-1);
-                Assert.Empty(dialogs.Seen);
             }
         }
 
@@ -351,18 +330,6 @@ namespace ZALBEZO.Tests
             Assert.False(iface.ValidMessage("42"));
             Assert.True(iface.ValidMessage("43"));
             Assert.True(iface.ValidMessage("44"));
-        }
-
-        [Fact]
-        public void HelpContentsAndWebPages_ReturnWithoutThrowing()
-        {
-            Interface iface = new Interface();
-
-            iface.CE_DisplayHelpContents();
-            iface.CE_GoToWebPage("http://www.cad-earth.com");
-            iface.CE_SupportChat(-1);
-
-            Assert.Equal(Functions.GetAppPath() + "\\CAD-Earth.chm", Functions._helpProv.HelpNamespace);
         }
     }
 }

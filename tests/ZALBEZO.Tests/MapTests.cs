@@ -67,22 +67,24 @@ namespace ZALBEZO.Tests
             _dismiss.Start();
         }
 
-        /// <summary>Left click on the map at (x, y); returns the point clicked.</summary>
+        /// <summary>Left click on the map at (x, y), pressed first as a real click is; returns the point clicked.</summary>
         private static PointLatLng ClickMap(frmGeoRefDWG form, int x, int y)
         {
             GMapControl map = Ui.Field<GMapControl>(form, "gMap");
             map.Position = new PointLatLng(40.4, -3.7);
             map.Zoom = 15;
-            Ui.Call(form, "gMap_MouseClick", map, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+            var click = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
+            Ui.Call(map, "OnMouseDown", click);
+            Ui.Call(form, "gMap_MouseClick", map, click);
             return map.FromLocalToLatLng(x, y);
         }
 
         /// <summary>Registers the map dialog's part: click at (120, 90) and Accept.</summary>
-        private static void PlaceOnMapWhenShown(Action<PointLatLng> clicked)
+        private static void PlaceOnMapWhenShown(Action<frmGeoRefDWG, PointLatLng> clicked)
         {
             Ui.WhenShown<frmGeoRefDWG>(f =>
             {
-                clicked(ClickMap(f, 120, 90));
+                clicked(f, ClickMap(f, 120, 90));
                 Ui.Call(f, "btnAccept_Click");
             });
         }
@@ -99,9 +101,15 @@ namespace ZALBEZO.Tests
             Assert.Equal(1, iface.CE_SetGeoRefDWGScale(1));
             Assert.Equal(1, iface.CE_SetProviderImageMode(1, 0));
             PointLatLng clicked = new PointLatLng();
-            PlaceOnMapWhenShown(p => clicked = p);
+            bool mapFocused = false;
+            PlaceOnMapWhenShown((f, p) =>
+            {
+                clicked = p;
+                mapFocused = Ui.Field<GMapControl>(f, "gMap").Focused;
+            });
 
             Assert.Equal(1, iface.CE_ShowGeoRefDWGfrm());
+            Assert.True(mapFocused); // the mouse wheel zooms the control that has the focus
 
             double[] geoparams = iface.CE_GetGeoRefDWGparams();
             Assert.Equal(1, iface.CE_SetGeoRefParams(geoparams));
@@ -243,7 +251,7 @@ namespace ZALBEZO.Tests
             {
                 Ui.Call(f, "btnAccept_Click");
                 stayedOpen = f.Visible && f.DialogResult == DialogResult.None;
-                PlaceOnMapWhenShown(p => { });
+                PlaceOnMapWhenShown((f, p) => { });
                 Ui.Call(f, "btnGeolocateObjs_Click");
                 Ui.Call(f, "btnAccept_Click");
             });
@@ -271,7 +279,7 @@ namespace ZALBEZO.Tests
             {
                 Ui.Call(f, "btnAccept_Click");
                 stayedOpen = f.Visible && f.DialogResult == DialogResult.None;
-                PlaceOnMapWhenShown(p => { });
+                PlaceOnMapWhenShown((f, p) => { });
                 Ui.Call(f, "btnGeolocatePoly_Click");
                 kept = f.Geoparams;
                 Ui.Call(f, "btnAccept_Click");

@@ -25,11 +25,22 @@ namespace ZALBEZO.Tests
             {
                 Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
                 if (form == null) return;
+                var dlg = (CommonDialog)form.GetType().GetField("owner", Any).GetValue(form);
+                // Mono's file dialog reads its folder on a thread that then posts to the dialog's
+                // window; closing the dialog first destroys that window, and the thread's exception
+                // ends the process. So answer only once the thread is done, however long it takes.
+                if (dlg is FileDialog && FolderReader(dlg)?.IsAlive == true) return;
                 timer.Stop();
                 timer.Dispose();
-                act((CommonDialog)form.GetType().GetField("owner", Any).GetValue(form), form);
+                act(dlg, form);
             };
             timer.Start();
+        }
+
+        private static System.Threading.Thread FolderReader(CommonDialog dlg)
+        {
+            object vfs = typeof(FileDialog).GetField("vfs", Any).GetValue(dlg);
+            return (System.Threading.Thread)vfs.GetType().GetField("worker", Any).GetValue(vfs);
         }
 
         /// <summary>The next file dialog returns these files with OK, or Cancel when none is given.</summary>
@@ -125,6 +136,7 @@ namespace ZALBEZO.Tests
         public void ExportObjectsOptions_AcceptGivesTheListAndTheNextOpeningRestoresIt()
         {
             var form = new frmExportObjectsToGEOptions();
+            Assert.Equal("pdmode32.png, 32x32", Ui.Field<Label>(form, "lblIconDescription").Text);
             Ui.WhenShown<frmExportObjectsToGEOptions>(f =>
             {
                 Ui.Field<TextBox>(f, "txbName").Text = "Roads";
@@ -141,6 +153,7 @@ namespace ZALBEZO.Tests
             Assert.Equal("Roads", Ui.Field<TextBox>(again, "txbName").Text);
             Assert.False(Ui.Field<CheckBox>(again, "chkOpenPolygon").Checked);
             Assert.Equal(50, Ui.Field<NumericUpDown>(again, "numLineOpacity").Value);
+            Assert.Equal("pdmode32.png, 32x32", Ui.Field<Label>(again, "lblIconDescription").Text);
         }
 
         [Fact]

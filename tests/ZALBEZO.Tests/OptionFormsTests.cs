@@ -10,10 +10,10 @@ namespace ZALBEZO.Tests
 {
     /// <summary>
     /// The option dialogs of issue #7 that answer the host with a Lisp list (export image,
-    /// profile, cross sections, their annotations, contour lines, slope analysis, placemark
-    /// block). All but the placemark block sit behind a licence check that refuses here, so those
-    /// jobs are tried at the form. AppConfig.cfg beside the dll is put back as it was after each
-    /// test.
+    /// profile, cross sections, their annotations, contour lines and labels, slope analysis,
+    /// placemark block). All but the contour labels and the placemark block sit behind a license
+    /// check that refuses here, so those jobs are tried at the form. AppConfig.cfg beside the dll
+    /// is put back as it was after each test.
     /// </summary>
     public class OptionFormsTests : IDisposable
     {
@@ -180,6 +180,23 @@ namespace ZALBEZO.Tests
         }
 
         [Fact]
+        public void ContourLabels_ThroughInterface_ReturnHeightAndDecimals_AndReopenWithThem()
+        {
+            Ui.WhenShown<frmContourLabelsOptions>(f =>
+            {
+                Set(f, "ntxbTextHeight", "1.5");
+                Set(f, "ntxbDecimals", "1");
+                if (Click(f)) f.Close();
+            });
+            Assert.Equal("(\"Terrain\" \"Labels\" 1.5 1)", new Interface().CE_ContourLabelsOptions(Layers, Styles, "Terrain", "Labels"));
+
+            using (var f = new frmContourLabelsOptions(Layers, Styles, "Terrain", "Labels"))
+            {
+                Assert.Equal("(\"Terrain\" \"Labels\" 1.5 1)", Accept(f));
+            }
+        }
+
+        [Fact]
         public void SlopeAnalysis_ReturnsClassesAndUnit_AndReopensWithThem()
         {
             using (var f = new frmSlopeAnalysisOptions(Layers, Styles, "Terrain", "Standard"))
@@ -245,6 +262,7 @@ namespace ZALBEZO.Tests
                 new frmCrossSectionAnnotationOptions(Layers, Styles, "", "Standard", 0),
                 new frmProfileAnnotationOptions(Layers, Styles, "", "Standard", 0),
                 new frmContourLinesOptions(Layers, Styles, " ", "Standard"),
+                new frmContourLabelsOptions(Layers, Styles, "", "Standard"),
                 new frmSlopeAnalysisOptions(Layers, Styles, " ", "Standard"),
             };
             foreach (Form f in forms)
@@ -271,6 +289,7 @@ namespace ZALBEZO.Tests
                 (() => new frmProfileAnnotationOptions(Layers, Styles, "0", "Standard", 0), "ntxbDecimals", "9"),
                 (() => new frmContourLinesOptions(Layers, Styles, "0", "Standard"), "ntxbInterval", "0"),
                 (() => new frmContourLinesOptions(Layers, Styles, "0", "Standard"), "ntxbIndexSpacing", "0"),
+                (() => new frmContourLabelsOptions(Layers, Styles, "0", "Standard"), "ntxbTextHeight", "0"),
                 (() => new frmSlopeAnalysisOptions(Layers, Styles, "0", "Standard"), "ntxbClasses", "1"),
                 (() => new frmSlopeAnalysisOptions(Layers, Styles, "0", "Standard"), "ntxbClasses", "11"),
                 (() => new frmSelectPlacemarkBlock(), "ntxbScale", "0"),
