@@ -43,7 +43,7 @@ namespace ZALBEZO
         }
 
         /// <summary>
-        /// Product and feature shown at the top of the evaluation pane, the product name and "Basic".
+        /// Product and feature shown at the top of the evaluation pane, e.g. the product name and "Basic".
         /// </summary>
         public new string ProductName { get; set; }
 

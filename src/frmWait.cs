@@ -5,7 +5,8 @@ using System.Windows.Forms;
 namespace ZALBEZO
 {
     /// <summary>
-    /// Non-modal wait message with a Cancel button that closes it; callers pump messages and read Canceled.
+    /// Non-modal wait message with a Cancel button that closes it; callers pump messages and read
+    /// Canceled.
     /// </summary>
     public class frmWait : Form
     {
