@@ -528,6 +528,7 @@ namespace ZALBEZO
             // A waitSeconds of 0 returns as soon as streaming is complete, with no extra delay.
             if (waitSeconds == 0)
             {
+                if (frmW != null && !frmW.IsDisposed) frmW.Close();
                 return true;
             }
 

@@ -143,6 +143,16 @@ namespace ZALBEZO.Tests
         }
 
         [Fact]
+        public void SetViewUTM_NoExtraWait_Gives1AndClosesTheWaitForm()
+        {
+            Interface iface = NewGlobe();
+
+            Assert.Equal(1, iface.CE_SetViewUTM(10, 20, 1000, 500, 0, 1, -1));
+            Assert.DoesNotContain(Application.OpenForms.OfType<frmWait>(), f => f.Visible);
+            iface.CE_DeInitGE();
+        }
+
+        [Fact]
         public void CameraAltitude_WiderSideOfTheAreaGoverns_ZeroAreaGives100Units()
         {
             Interface iface = NewGlobe();
