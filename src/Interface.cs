@@ -1691,6 +1691,7 @@ namespace ZALBEZO
             // Result order read by the caller: x0, y0, dist, theta, pixel width, pixel height,
             // horizontal resolution.
             double[] result = {x0, y0, dist, theta, b.Width, b.Height, b.HorizontalResolution};
+            b.Dispose();
 
             return result;
         }
@@ -2715,9 +2716,9 @@ namespace ZALBEZO
 
         public double[] CE_PMinMaxUTMCoords(double xMinUTM, double yMinUTM, double xMaxUTM,
             double yMaxUTM)
-            //applies the datum UTM zone limits to the UTM coords coords in m_gpsGEGridParameters
+            //applies the datum UTM zone limits to the UTM coords coords in m_gpsGridParameters
         {
-            // When the geographic grid passes IsWGS84, the box is widened to the full zone:
+            // When the projected grid passes IsWGS84, the box is widened to the full zone:
             // latitudes come from the corners and longitudes from the zone's central meridian ±3
             // degrees, and both are converted back to drawing units. Example: OriginLongitude -3
             // gives corners at longitude -6 and 0. Other grids return the input unchanged.
@@ -2728,7 +2729,7 @@ namespace ZALBEZO
             double newMaxX = 0;
             double newMaxY = 0;
 
-            if (Functions.IsWGS84(m_gpsGEGridParameters.Id))
+            if (Functions.IsWGS84(m_gpsGridParameters.Id))
             {
                 double minLon = 0;
                 double minLat = 0;

@@ -64,6 +64,7 @@ namespace ZALBEZO
             {
                 this.components.Dispose();
             }
+            if (disposing) this.frmGridSystem.Dispose();
             base.Dispose(disposing);
         }
 

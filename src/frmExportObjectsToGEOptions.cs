@@ -1125,12 +1125,13 @@ namespace ZALBEZO
             // The path is quoted and its backslashes become forward slashes; for example,
             // C:\App\Icons\x.png is written as "C:/App/Icons/x.png".
             _sLispString += "\"" + _sDefaultPMIconLink.Replace('\\', '/') + "\" ";
-            // Free text goes between double quotes exactly as typed.
-            _sLispString += "\"" + txbDescription.Text + "\" ";
+            // Free text goes between double quotes, a backslash or double quote in it escaped with
+            // a backslash as Lisp reads it: say "x" is sent as "say \"x\"".
+            _sLispString += "\"" + txbDescription.Text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\" ";
             _sLispString += numDeflectionAngle.Value.ToString(Interface._cInfoEnUS) + " ";
             _sLispString += numLineWidth.Value.ToString(Interface._cInfoEnUS) + " ";
             _sLispString += ntxbMaxSegLength.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
-            _sLispString += "\"" + txbName.Text + "\" ";
+            _sLispString += "\"" + txbName.Text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\" ";
             // Lines and arcs count only while their group box is enabled, but circles and points
             // follow their check boxes alone even though they sit in the same group.
             _sLispString += grpIncludeLinesArcs.Enabled && chkIncludeLines.Checked == true ? "1 " : "0 ";
@@ -1147,8 +1148,8 @@ namespace ZALBEZO
             // Writes 1 for one shared name and description, 0 when rbtnSetPMNameAsPtHandle is
             // chosen. The two quoted strings after it are sent in both cases.
             _sLispString += rbtnSetSamePMName.Checked == true ? "1 " : "0 ";
-            _sLispString += "\"" + txbPMName.Text + "\" ";
-            _sLispString += "\"" + txbPMDescription.Text + "\" ";
+            _sLispString += "\"" + txbPMName.Text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\" ";
+            _sLispString += "\"" + txbPMDescription.Text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\" ";
             // The last item keeps its trailing space before the closing bracket.
             _sLispString += ")";
         }
@@ -1359,11 +1360,11 @@ namespace ZALBEZO
                      int.Parse((String)appPerfil.GetValue("ExportObjectsToGE", "PlacemarkColorRed")),
                      int.Parse((String)appPerfil.GetValue("ExportObjectsToGE", "PlacemarkColorGreen")),
                      int.Parse((String)appPerfil.GetValue("ExportObjectsToGE", "PlacemarkColorBlue")));
-                // Key and link are replaced before the file check. If the saved icon file is
-                // absent, the export uses the saved link while the preview keeps the default
-                // image.
-                this._sDefaultPMIconKey = (String)appPerfil.GetValue("ExportObjectsToGE", "PlacemarkIconKey");
-                this._sDefaultPMIconLink = (String)appPerfil.GetValue("ExportObjectsToGE", "PlacemarkIconLink");
+                // Key and link are replaced before the file check; a settings file without them
+                // keeps the default icon. If the saved icon file is absent, the export uses the
+                // saved link while the preview keeps the default image.
+                this._sDefaultPMIconKey = (String)appPerfil.GetValue("ExportObjectsToGE", "PlacemarkIconKey") ?? this._sDefaultPMIconKey;
+                this._sDefaultPMIconLink = (String)appPerfil.GetValue("ExportObjectsToGE", "PlacemarkIconLink") ?? this._sDefaultPMIconLink;
                 string sDefaultPMIconName = System.IO.Path.GetFileName(_sDefaultPMIconLink);
                 string sIconPath = Functions.GetAppPath() + "\\Icons\\PlaceMarks\\"
                     + _sDefaultPMIconKey + "\\" + sDefaultPMIconName;

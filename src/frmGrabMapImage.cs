@@ -187,11 +187,11 @@ namespace ZALBEZO
             // not depend on the display language.
             _lispString = _lispString + " " + cboImageRes.SelectedIndex.ToString();
             _lispString = _lispString + " \"" + cboImageFormat.Text + "\"";
-            _lispString = _lispString + " " + numMargin.Value.ToString();
+            _lispString = _lispString + " " + numMargin.Value.ToString(Interface._cInfoEnUS);
             _lispString = _lispString + (chkClipImage.Checked ? " 1" : " 0");
             _lispString = _lispString + (chkHideImageFrame.Checked ? " 1" : " 0");
-            _lispString = _lispString + " " + ntxbMaxSegLength.DoubleValue.ToString();
-            _lispString = _lispString + " " + numDeflectionAngle.Value.ToString();
+            _lispString = _lispString + " " + ntxbMaxSegLength.DoubleValue.ToString(Interface._cInfoEnUS);
+            _lispString = _lispString + " " + numDeflectionAngle.Value.ToString(Interface._cInfoEnUS);
             _lispString = _lispString + (chkSaveGeoParamsToDWG.Checked ? " 1" : " 0");
             _lispString = _lispString + ")";
             // DialogResult is set to OK before saving, so the caller sees OK even when writing the

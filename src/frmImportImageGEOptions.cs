@@ -103,12 +103,12 @@ namespace ZALBEZO
             LispString += " " + cboImageRes.SelectedIndex.ToString();
             LispString += " " + cboImageType.SelectedIndex.ToString();
             LispString += " " + cboServiceProvider.SelectedIndex.ToString();
-            LispString += " " + numMargin.Value.ToString();
+            LispString += " " + numMargin.Value.ToString(Interface._cInfoEnUS);
             LispString += (chkClipImage.Checked ? " 1" : " 0");
             // The segment length and angle are written even when clipping is off, so the flag
             // before them decides whether they matter.
-            LispString += " " + ntxbMaxSegLength.DoubleValue;
-            LispString += " " + numDeflectionAngle.Value;
+            LispString += " " + ntxbMaxSegLength.DoubleValue.ToString(Interface._cInfoEnUS);
+            LispString += " " + numDeflectionAngle.Value.ToString(Interface._cInfoEnUS);
             LispString += (chkHideImageFrame.Checked ? " 1" : " 0");
             LispString += (chkCreateWorldFile.Checked ? " 1" : " 0");
             LispString += ")";

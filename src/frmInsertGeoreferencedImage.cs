@@ -356,9 +356,11 @@ namespace ZALBEZO
               arrFilesPathInLISP = new string[arrFn.Length];
               arrFn.CopyTo(arrFilesPathInLISP, 0);
               
-              // The last folder comes from the first file and is updated in memory even if a check
-              // below fails, but it reaches the config file only after a successful accept.
+              // The last folder comes from the first file and, with the chosen filter, is updated
+              // in memory even if a check below fails, but reaches the config file only after a
+              // successful accept.
               _strLastfolder = System.IO.Path.GetDirectoryName(arrFn[0]);
+              _intFilterIndex = dlg.FilterIndex;
               
               //Get path of each selected image 
               for (int i = 0; i < dlg.FileNames.Length; i++)

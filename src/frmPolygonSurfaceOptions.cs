@@ -104,10 +104,9 @@ namespace ZALBEZO
 
         /// <summary>
         /// The checks run in order and stop at the first failure, which leaves the dialog open.
-        /// First, the polyline matching the selected mode must have been picked. Second, the left
-        /// and right distances may not both be zero. The distance check runs in either mode, so the
-        /// along-path values must pass it even when meshing inside a polygon. The string is built
-        /// before the settings are saved, and both read the controls as they stand at this moment.
+        /// First, the polyline matching the selected mode must have been picked. Second, along a
+        /// path, the left and right distances may not both be zero. The string is built before the
+        /// settings are saved, and both read the controls as they stand at this moment.
         /// </summary>
         private void btnAccept_Click(object sender, EventArgs e)
         {
@@ -119,7 +118,7 @@ namespace ZALBEZO
             {
                 MessageBox.Show(Functions.GetTranslatedMessage(0x2cf, "Please select an open polyline before closing this form."), "CAD-Earth", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
-            else if ((this.ntxbDistToRight.DoubleValue == 0.0) && (this.ntxbDistToLeft.DoubleValue == 0.0))
+            else if (this.rbtnMeshAlongPath.Checked && (this.ntxbDistToRight.DoubleValue == 0.0) && (this.ntxbDistToLeft.DoubleValue == 0.0))
             {
                 MessageBox.Show(Functions.GetTranslatedMessage(720, "Distance to the left and right can't be both zero."), "CAD-Earth", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
@@ -223,14 +222,14 @@ namespace ZALBEZO
             this._lispString = "(";
             this._lispString = this._lispString + (this.checkBox4.Checked ? "1 " : "0 ");
             string str2 = this._lispString;
-            this._lispString = str2 + this.ntxbElevationOffset.DoubleValue + " ";
+            this._lispString = str2 + this.ntxbElevationOffset.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
             // Grid lines count as on only when the box is both checked and enabled, so a checked
             // box under a cleared checkBox4 is sent as 0.
             this._lispString = this._lispString + ((this.chkShowGridlines.Checked && this.chkShowGridlines.Enabled) ? "1 " : "0 ");
             string str3 = this._lispString;
-            this._lispString = str3 + this.ntxbMaxSegLength.DoubleValue + " ";
+            this._lispString = str3 + this.ntxbMaxSegLength.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
             string str4 = this._lispString;
-            this._lispString = str4 + this.numDeflectionAngle.Value + " ";
+            this._lispString = str4 + this.numDeflectionAngle.Value.ToString(Interface._cInfoEnUS) + " ";
             this._lispString = this._lispString + (this.rbtnMeshInsidePolygon.Checked ? "1 " : "0 ");
             this._lispString = this._lispString + (this.rbtnColorByLayer.Checked ? "1 " : "2 ");
             str2 = this._lispString;
@@ -238,25 +237,25 @@ namespace ZALBEZO
             // number of items.
             this._lispString = str2 + "(" + this.pbxColor.BackColor.R + " " + this.pbxColor.BackColor.G + " " + this.pbxColor.BackColor.B + ") ";
             string str5 = this._lispString;
-            this._lispString = str5 + this.ntxbDistBetweenRows.DoubleValue + " ";
+            this._lispString = str5 + this.ntxbDistBetweenRows.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
             string str6 = this._lispString;
-            this._lispString = str6 + this.ntxbDistBetweenCols.DoubleValue + " ";
+            this._lispString = str6 + this.ntxbDistBetweenCols.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
             string str7 = this._lispString;
             // The box holds degrees and the list takes radians: 90 becomes 90 × π / 180 ≈ 1.5708.
             // The Rotation setter applies the inverse conversion.
-            this._lispString = str7 + (this.ntxbRotation.DoubleValue * 3.1415926535897931) / 180.0 + " ";
+            this._lispString = str7 + ((this.ntxbRotation.DoubleValue * 3.1415926535897931) / 180.0).ToString(Interface._cInfoEnUS) + " ";
             string str8 = this._lispString;
-            this._lispString = str8 + this.ntxbXOrigin.DoubleValue + " ";
+            this._lispString = str8 + this.ntxbXOrigin.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
             string str9 = this._lispString;
-            this._lispString = str9 + this.ntxbYOrigin.DoubleValue + " ";
+            this._lispString = str9 + this.ntxbYOrigin.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
             string str10 = this._lispString;
-            this._lispString = str10 + this.ntxbDistBetweenSta.DoubleValue + " ";
+            this._lispString = str10 + this.ntxbDistBetweenSta.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
             string str11 = this._lispString;
-            this._lispString = str11 + this.ntxbDistBetweenPoints.DoubleValue + " ";
+            this._lispString = str11 + this.ntxbDistBetweenPoints.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
             string str12 = this._lispString;
-            this._lispString = str12 + this.ntxbDistToRight.DoubleValue + " ";
+            this._lispString = str12 + this.ntxbDistToRight.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
             string str13 = this._lispString;
-            this._lispString = str13 + this.ntxbDistToLeft.DoubleValue;
+            this._lispString = str13 + this.ntxbDistToLeft.DoubleValue.ToString(Interface._cInfoEnUS);
             this._lispString = this._lispString + ")";
         }
 

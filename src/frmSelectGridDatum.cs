@@ -80,6 +80,8 @@ namespace ZALBEZO
         private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
         {
             CountryItem cb = (CountryItem)comboBox1.SelectedItem;
+            // Leaving the state-plane list brings back the order by country that Load sets.
+            if (qryGridsBindingSource.Sort == "numStatePlane") qryGridsBindingSource.Sort = "strCountry";
 
             if (cb.m_CountryID == 0)
             {
@@ -104,10 +106,12 @@ namespace ZALBEZO
 
         /// <summary>
         /// Reads cells by position (0 country, 1 code, 2 grid name), which matches the designer's
-        /// column order. This needs a current row, so the filtered view must not be empty.
+        /// column order. An empty filtered view has no current row: nothing is assigned and the
+        /// result stays as it was.
         /// </summary>
         private void AssignSelectionAndClose()
         {
+            if (dataGridView1.CurrentRow == null) return;
             m_EPSG = (int)dataGridView1.CurrentRow.Cells[1].Value;
             m_gridName = (string)dataGridView1.CurrentRow.Cells[2].Value;
             m_countryName = (string)dataGridView1.CurrentRow.Cells[0].Value;
@@ -125,6 +129,8 @@ namespace ZALBEZO
 
         private void dataGridView1_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            // A double-click on a column header (row -1) chooses no grid.
+            if (e.RowIndex < 0) return;
             AssignSelectionAndClose();
             this.Close();
         }

@@ -124,6 +124,10 @@ namespace ZALBEZO.Tests
             Assert.InRange(box[0] + box[2], 999900, 1000100);
             Assert.InRange(box[1], 4470000, 4480000);
             Assert.InRange(box[3], 4471000, 4481000);
+
+            // A grid other than WGS 84 keeps the box as it is.
+            ce.CE_SetGeoRefParams(new double[] { 0, 0, 0, 1, 25830 });
+            Assert.Equal(new double[] { 440000, 4470000, 441000, 4471000 }, ce.CE_PMinMaxUTMCoords(440000, 4470000, 441000, 4471000));
         }
 
         [Fact]
@@ -265,9 +269,16 @@ namespace ZALBEZO.Tests
             Assert.Equal("ETRS89 / UTM zone 30N", picker.m_gridName);
             Assert.Equal("Europe", picker.m_countryName);
 
+            // A search that matches nothing leaves no row to accept: the dialog closes without OK.
             var again = new frmSelectGridDatum(-1);
-            Ui.WhenShown<frmSelectGridDatum>(f => f.Close());
+            Ui.WhenShown<frmSelectGridDatum>(f =>
+            {
+                Ui.Field<TextBox>(f, "txbSearch").Text = "no such grid";
+                Ui.Call(f, "btnSearch_Click");
+                Ui.Call(f, "btnAccept_Click");
+            });
             again.ShowDialog();
+            Assert.Equal(DialogResult.Cancel, again.DialogResult);
             Assert.Equal(25830, again.m_EPSG);
         }
 

@@ -282,7 +282,11 @@ namespace ZALBEZO.Tests
                 PlaceOnMapWhenShown((f, p) => { });
                 Ui.Call(f, "btnGeolocatePoly_Click");
                 kept = f.Geoparams;
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Ui.Field<NumericTextBox>(f, "ntxbMaxSegLength").Text = "2,5";
                 Ui.Call(f, "btnAccept_Click");
+                CultureInfo.CurrentCulture = culture;
             });
 
             string options = iface.CE_GrabGeoImage(-1);
@@ -290,6 +294,7 @@ namespace ZALBEZO.Tests
             Assert.True(stayedOpen);
             Assert.Single(_messages);
             Assert.StartsWith("(\"\" 1 0 \"JPEG\" 5 ", options);
+            Assert.EndsWith(" 2.5 15 0)", options);
             Assert.Equal(iface.CE_GetGeoRefDWGparams(), kept);
         }
 

@@ -140,6 +140,7 @@ namespace ZALBEZO.Tests
             Ui.WhenShown<frmExportObjectsToGEOptions>(f =>
             {
                 Ui.Field<TextBox>(f, "txbName").Text = "Roads";
+                Ui.Field<TextBox>(f, "txbDescription").Text = "say \"hi\" a\\b";
                 Ui.Field<CheckBox>(f, "chkOpenPolygon").Checked = false;
                 Ui.Field<NumericUpDown>(f, "numLineOpacity").Value = 50;
                 Ui.Call(f, "btnAccept_Click");
@@ -148,12 +149,19 @@ namespace ZALBEZO.Tests
 
             Assert.Equal(DialogResult.OK, form.DialogResult);
             Assert.Equal("(1 0 1 0 (255 255 255 127) 0 0 (255 255 255 255) 1 (255 255 255 255) 0 0 \"" + DefaultIconLink
-                + "\" \"\" 15 1 20 \"Roads\" 1 1 1 1 0 1 (255 255 255 255) 2 0 \"\" \"\" )", form.LispString);
+                + "\" \"say \\\"hi\\\" a\\\\b\" 15 1 20 \"Roads\" 1 1 1 1 0 1 (255 255 255 255) 2 0 \"\" \"\" )", form.LispString);
             var again = new frmExportObjectsToGEOptions();
             Assert.Equal("Roads", Ui.Field<TextBox>(again, "txbName").Text);
             Assert.False(Ui.Field<CheckBox>(again, "chkOpenPolygon").Checked);
             Assert.Equal(50, Ui.Field<NumericUpDown>(again, "numLineOpacity").Value);
             Assert.Equal("pdmode32.png, 32x32", Ui.Field<Label>(again, "lblIconDescription").Text);
+
+            // Settings of a version without the icon entries keep the default icon.
+            string[] lines = File.ReadAllLines(_cfg);
+            File.WriteAllLines(_cfg, lines.Where(l => !l.Contains("\"PlacemarkIcon")));
+            var older = new frmExportObjectsToGEOptions();
+            Ui.Call(older, "btnAccept_Click");
+            Assert.Contains(" \"" + DefaultIconLink + "\" ", older.LispString);
         }
 
         [Fact]

@@ -81,13 +81,13 @@ namespace ZALBEZO.Tests
             using (var f = new frmExportImageGEOptions())
             {
                 Set(f, "txtName", "Site plan");
-                Set(f, "txtDescription", "North part");
+                Set(f, "txtDescription", "North \"A\" part");
                 Set(f, "ntxbOpacity", "75");
-                Assert.Equal("(\"Site plan\" \"North part\" 191)", Accept(f));
+                Assert.Equal("(\"Site plan\" \"North \\\"A\\\" part\" 191)", Accept(f));
             }
             using (var f = new frmExportImageGEOptions())
             {
-                Assert.Equal("(\"Site plan\" \"North part\" 191)", Accept(f));
+                Assert.Equal("(\"Site plan\" \"North \\\"A\\\" part\" 191)", Accept(f));
             }
         }
 
@@ -320,6 +320,16 @@ namespace ZALBEZO.Tests
                 using (var f = new frmProfile(Layers, Styles, "0", "Standard"))
                 {
                     Assert.Equal("2,50", Ui.Field<NumericTextBox>(f, "ntxbSamplingDist").Text);
+                }
+                using (var f = new frmImportImageGEOptions())
+                {
+                    Set(f, "ntxbMaxSegLength", "2,5");
+                    Assert.Equal("(\"\" 1 \"JPEG\" 0 0 0 5 1 2.5 15 1 1)", Accept(f));
+                }
+                using (var f = new frmPolygonSurfaceOptions { ClosedPolySelected = true })
+                {
+                    Set(f, "ntxbDistBetweenRows", "2,5");
+                    Assert.Equal("(1 0 1 20 15 1 1 (255 255 255) 2.5 20 0 0 0 100 5 30 30)", Accept(f));
                 }
             }
             finally
