@@ -98,14 +98,14 @@ namespace ZALBEZO
         private frmGeoRefDwgPts _frmGeoRefPts;
         private frmPolygonSurfaceOptions PolygonForm;
         /// <summary>
-        /// Georeference transform between drawing and grid coordinates, set only by
-        /// CE_SetGeoRefParams: _vecOrigin is added to drawing points, _ptScale is the pivot for
-        /// scaling and rotation (the same point as the origin), _scaleFactor multiplies and _theta
-        /// rotates.
+        /// Georeference transform between drawing and grid coordinates, the identity until
+        /// CE_SetGeoRefParams sets it: _vecOrigin is added to drawing points, _ptScale is the pivot
+        /// for scaling and rotation (the same point as the origin), _scaleFactor multiplies and
+        /// _theta rotates.
         /// </summary>
-        private CVectorXY _vecOrigin;
-        private CPointXY _ptScale;
-        internal double _scaleFactor;
+        private CVectorXY _vecOrigin = new CVectorXY(0, 0);
+        private CPointXY _ptScale = new CPointXY(0, 0);
+        internal double _scaleFactor = 1;
         private double _theta;
         /// <summary>
         /// Datum id last applied by CE_SetGeoRefParams, taken as an int from the fifth

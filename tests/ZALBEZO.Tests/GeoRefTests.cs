@@ -78,8 +78,10 @@ namespace ZALBEZO.Tests
             Assert.Equal(40.4, wgs[0], 4);
             Assert.Equal(-3.7, wgs[1], 4);
 
-            ce.CE_DefineUTM(25830);
-            double[] etrs = LatLon(ce.CE_UTMtoWGS84(440598, 4472390));
+            // A grid defined alone converts with no georeference (origin 0, scale 1).
+            var fresh = new Interface();
+            fresh.CE_DefineUTM(25830);
+            double[] etrs = LatLon(fresh.CE_UTMtoWGS84(440598, 4472390));
             Assert.Equal(wgs[0], etrs[0], 6);
             Assert.Equal(wgs[1], etrs[1], 6);
         }
