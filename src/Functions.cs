@@ -75,6 +75,15 @@ namespace ZALBEZO
         }
 
         /// <summary>
+        /// Free text for a quoted string of a Lisp list: a backslash or double quote is escaped
+        /// with a backslash, as Lisp reads it, so say "x" becomes say \"x\".
+        /// </summary>
+        public static string LispEscape(string text)
+        {
+            return text.Replace("\\", "\\\\").Replace("\"", "\\\"");
+        }
+
+        /// <summary>
         /// The absolute path of relPath taken from the folder of the reference file refPath.
         /// </summary>
         public static string AbsolutePathFromRelPath(string relPath, string refPath)

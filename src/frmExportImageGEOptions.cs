@@ -57,8 +57,8 @@ namespace ZALBEZO
             // ("Site plan" "Drawing of the site" 191) for 75 %.
             int alpha = (int)Math.Round(this.ntxbOpacity.DoubleValue * 255.0 / 100.0);
             this.LispString = "(";
-            this.LispString += "\"" + this.txtName.Text.Trim().Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
-            this.LispString += " \"" + this.txtDescription.Text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
+            this.LispString += "\"" + Functions.LispEscape(this.txtName.Text.Trim()) + "\"";
+            this.LispString += " \"" + Functions.LispEscape(this.txtDescription.Text) + "\"";
             this.LispString += " " + alpha.ToString(Interface._cInfoEnUS);
             this.LispString += ")";
 

@@ -1125,13 +1125,12 @@ namespace ZALBEZO
             // The path is quoted and its backslashes become forward slashes; for example,
             // C:\App\Icons\x.png is written as "C:/App/Icons/x.png".
             _sLispString += "\"" + _sDefaultPMIconLink.Replace('\\', '/') + "\" ";
-            // Free text goes between double quotes, a backslash or double quote in it escaped with
-            // a backslash as Lisp reads it: say "x" is sent as "say \"x\"".
-            _sLispString += "\"" + txbDescription.Text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\" ";
+            // Free text goes between double quotes, escaped by Functions.LispEscape.
+            _sLispString += "\"" + Functions.LispEscape(txbDescription.Text) + "\" ";
             _sLispString += numDeflectionAngle.Value.ToString(Interface._cInfoEnUS) + " ";
             _sLispString += numLineWidth.Value.ToString(Interface._cInfoEnUS) + " ";
             _sLispString += ntxbMaxSegLength.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
-            _sLispString += "\"" + txbName.Text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\" ";
+            _sLispString += "\"" + Functions.LispEscape(txbName.Text) + "\" ";
             // Lines and arcs count only while their group box is enabled, but circles and points
             // follow their check boxes alone even though they sit in the same group.
             _sLispString += grpIncludeLinesArcs.Enabled && chkIncludeLines.Checked == true ? "1 " : "0 ";
@@ -1148,8 +1147,8 @@ namespace ZALBEZO
             // Writes 1 for one shared name and description, 0 when rbtnSetPMNameAsPtHandle is
             // chosen. The two quoted strings after it are sent in both cases.
             _sLispString += rbtnSetSamePMName.Checked == true ? "1 " : "0 ";
-            _sLispString += "\"" + txbPMName.Text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\" ";
-            _sLispString += "\"" + txbPMDescription.Text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\" ";
+            _sLispString += "\"" + Functions.LispEscape(txbPMName.Text) + "\" ";
+            _sLispString += "\"" + Functions.LispEscape(txbPMDescription.Text) + "\" ";
             // The last item keeps its trailing space before the closing bracket.
             _sLispString += ")";
         }
