@@ -19,8 +19,8 @@ namespace ZALBEZO
     public class frmPolygonSurfaceOptions : Form
     {
         private IContainer components;
-        private CheckBox checkBox4;
-        private Button button1;
+        private CheckBox chkShowGERegion;
+        private Button btnHelp;
         private Button btnCancel;
         private Button btnAccept;
         private CheckBox chkShowGridlines;
@@ -62,7 +62,7 @@ namespace ZALBEZO
         private Button btnSelAngle;
         private GroupBox grpMeshOrigin;
         private Button btnSelectOrigin;
-        private GroupBox pboxColor;
+        private GroupBox groupBox2;
         private Button btnDefineColor;
         private PictureBox pbxColor;
         private RadioButton rbtnMeshAlongPath;
@@ -202,11 +202,11 @@ namespace ZALBEZO
         }
 
         /// <summary>
-        /// Grid lines can be toggled only while checkBox4 is checked.
+        /// Grid lines can be toggled only while chkShowGERegion is checked.
         /// </summary>
         private void chkShowGERegion_CheckedChanged(object sender, EventArgs e)
         {
-            this.chkShowGridlines.Enabled = this.checkBox4.Checked;
+            this.chkShowGridlines.Enabled = this.chkShowGERegion.Checked;
         }
 
         /// <summary>
@@ -220,42 +220,29 @@ namespace ZALBEZO
         private void DefineLispString()
         {
             this._lispString = "(";
-            this._lispString = this._lispString + (this.checkBox4.Checked ? "1 " : "0 ");
-            string str2 = this._lispString;
-            this._lispString = str2 + this.ntxbElevationOffset.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
+            this._lispString = this._lispString + (this.chkShowGERegion.Checked ? "1 " : "0 ");
+            this._lispString = this._lispString + this.ntxbElevationOffset.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
             // Grid lines count as on only when the box is both checked and enabled, so a checked
-            // box under a cleared checkBox4 is sent as 0.
+            // box under a cleared chkShowGERegion is sent as 0.
             this._lispString = this._lispString + ((this.chkShowGridlines.Checked && this.chkShowGridlines.Enabled) ? "1 " : "0 ");
-            string str3 = this._lispString;
-            this._lispString = str3 + this.ntxbMaxSegLength.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
-            string str4 = this._lispString;
-            this._lispString = str4 + this.numDeflectionAngle.Value.ToString(Interface._cInfoEnUS) + " ";
+            this._lispString = this._lispString + this.ntxbMaxSegLength.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
+            this._lispString = this._lispString + this.numDeflectionAngle.Value.ToString(Interface._cInfoEnUS) + " ";
             this._lispString = this._lispString + (this.rbtnMeshInsidePolygon.Checked ? "1 " : "0 ");
             this._lispString = this._lispString + (this.rbtnColorByLayer.Checked ? "1 " : "2 ");
-            str2 = this._lispString;
             // The swatch colour is sent even in by-layer mode, so the list always has the same
             // number of items.
-            this._lispString = str2 + "(" + this.pbxColor.BackColor.R + " " + this.pbxColor.BackColor.G + " " + this.pbxColor.BackColor.B + ") ";
-            string str5 = this._lispString;
-            this._lispString = str5 + this.ntxbDistBetweenRows.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
-            string str6 = this._lispString;
-            this._lispString = str6 + this.ntxbDistBetweenCols.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
-            string str7 = this._lispString;
+            this._lispString = this._lispString + "(" + this.pbxColor.BackColor.R + " " + this.pbxColor.BackColor.G + " " + this.pbxColor.BackColor.B + ") ";
+            this._lispString = this._lispString + this.ntxbDistBetweenRows.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
+            this._lispString = this._lispString + this.ntxbDistBetweenCols.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
             // The box holds degrees and the list takes radians: 90 becomes 90 × π / 180 ≈ 1.5708.
             // The Rotation setter applies the inverse conversion.
-            this._lispString = str7 + ((this.ntxbRotation.DoubleValue * 3.1415926535897931) / 180.0).ToString(Interface._cInfoEnUS) + " ";
-            string str8 = this._lispString;
-            this._lispString = str8 + this.ntxbXOrigin.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
-            string str9 = this._lispString;
-            this._lispString = str9 + this.ntxbYOrigin.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
-            string str10 = this._lispString;
-            this._lispString = str10 + this.ntxbDistBetweenSta.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
-            string str11 = this._lispString;
-            this._lispString = str11 + this.ntxbDistBetweenPoints.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
-            string str12 = this._lispString;
-            this._lispString = str12 + this.ntxbDistToRight.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
-            string str13 = this._lispString;
-            this._lispString = str13 + this.ntxbDistToLeft.DoubleValue.ToString(Interface._cInfoEnUS);
+            this._lispString = this._lispString + ((this.ntxbRotation.DoubleValue * Math.PI) / 180.0).ToString(Interface._cInfoEnUS) + " ";
+            this._lispString = this._lispString + this.ntxbXOrigin.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
+            this._lispString = this._lispString + this.ntxbYOrigin.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
+            this._lispString = this._lispString + this.ntxbDistBetweenSta.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
+            this._lispString = this._lispString + this.ntxbDistBetweenPoints.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
+            this._lispString = this._lispString + this.ntxbDistToRight.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
+            this._lispString = this._lispString + this.ntxbDistToLeft.DoubleValue.ToString(Interface._cInfoEnUS);
             this._lispString = this._lispString + ")";
         }
 
@@ -271,18 +258,16 @@ namespace ZALBEZO
         /// <summary>
         /// The first tab holds the mode radio buttons, the polyline pick button and both parameter
         /// groups. The second tab holds the colour, curve segment, display and elevation settings.
-        /// Some runtime names differ from field names: checkBox4 is named chkShowGERegion, the
-        /// pboxColor group is named groupBox2, and the swatch pbxColor is named pboxColor. Resource
-        /// keys use these runtime names. The initial Checked values of checkBox4 and
-        /// rbtnMeshInsidePolygon are set before their handlers are wired, so those assignments fire
-        /// no handler.
+        /// The swatch pbxColor is named pboxColor at run time, and its resource keys use that name.
+        /// The initial Checked values of chkShowGERegion and rbtnMeshInsidePolygon are set before
+        /// their handlers are wired, so those assignments fire no handler.
         /// </summary>
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ZALBEZO.frmPolygonSurfaceOptions));
-            this.checkBox4 = new System.Windows.Forms.CheckBox();
-            this.button1 = new System.Windows.Forms.Button();
+            this.chkShowGERegion = new System.Windows.Forms.CheckBox();
+            this.btnHelp = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
             this.btnAccept = new System.Windows.Forms.Button();
             this.chkShowGridlines = new System.Windows.Forms.CheckBox();
@@ -292,7 +277,7 @@ namespace ZALBEZO
             this.rbtnDefinedColor = new System.Windows.Forms.RadioButton();
             this.rbtnColorByLayer = new System.Windows.Forms.RadioButton();
             this.label3 = new System.Windows.Forms.Label();
-            this.pboxColor = new System.Windows.Forms.GroupBox();
+            this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.groupBox7 = new System.Windows.Forms.GroupBox();
             this.label12 = new System.Windows.Forms.Label();
             this.label4 = new System.Windows.Forms.Label();
@@ -332,7 +317,7 @@ namespace ZALBEZO
             this.ntxbElevationOffset = new ZALBEZO.NumericTextBox();
             this.groupBox3.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize) (this.pbxColor)).BeginInit();
-            this.pboxColor.SuspendLayout();
+            this.groupBox2.SuspendLayout();
             this.groupBox7.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize) (this.numDeflectionAngle)).BeginInit();
             this.tabControl1.SuspendLayout();
@@ -342,16 +327,16 @@ namespace ZALBEZO
             this.grpMeshOrigin.SuspendLayout();
             this.grpMeshAlongPath.SuspendLayout();
             base.SuspendLayout();
-            resources.ApplyResources(this.checkBox4, "chkShowGERegion");
-            this.checkBox4.Checked = true;
-            this.checkBox4.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.checkBox4.Name = "chkShowGERegion";
-            this.checkBox4.UseVisualStyleBackColor = true;
-            this.checkBox4.CheckedChanged += new System.EventHandler(this.chkShowGERegion_CheckedChanged);
-            resources.ApplyResources(this.button1, "btnHelp");
-            this.button1.Name = "btnHelp";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.btnHelp_Click);
+            resources.ApplyResources(this.chkShowGERegion, "chkShowGERegion");
+            this.chkShowGERegion.Checked = true;
+            this.chkShowGERegion.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.chkShowGERegion.Name = "chkShowGERegion";
+            this.chkShowGERegion.UseVisualStyleBackColor = true;
+            this.chkShowGERegion.CheckedChanged += new System.EventHandler(this.chkShowGERegion_CheckedChanged);
+            resources.ApplyResources(this.btnHelp, "btnHelp");
+            this.btnHelp.Name = "btnHelp";
+            this.btnHelp.UseVisualStyleBackColor = true;
+            this.btnHelp.Click += new System.EventHandler(this.btnHelp_Click);
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             resources.ApplyResources(this.btnCancel, "btnCancel");
             this.btnCancel.Name = "btnCancel";
@@ -392,11 +377,11 @@ namespace ZALBEZO
             this.rbtnColorByLayer.UseVisualStyleBackColor = true;
             resources.ApplyResources(this.label3, "label3");
             this.label3.Name = "label3";
-            this.pboxColor.Controls.Add(this.rbtnMeshAlongPath);
-            this.pboxColor.Controls.Add(this.rbtnMeshInsidePolygon);
-            resources.ApplyResources(this.pboxColor, "groupBox2");
-            this.pboxColor.Name = "groupBox2";
-            this.pboxColor.TabStop = false;
+            this.groupBox2.Controls.Add(this.rbtnMeshAlongPath);
+            this.groupBox2.Controls.Add(this.rbtnMeshInsidePolygon);
+            resources.ApplyResources(this.groupBox2, "groupBox2");
+            this.groupBox2.Name = "groupBox2";
+            this.groupBox2.TabStop = false;
             this.groupBox7.Controls.Add(this.label12);
             this.groupBox7.Controls.Add(this.ntxbMaxSegLength);
             this.groupBox7.Controls.Add(this.label4);
@@ -440,13 +425,13 @@ namespace ZALBEZO
             this.tabPage1.Controls.Add(this.lblSelPolyline);
             this.tabPage1.Controls.Add(this.grpMeshAlongPath);
             this.tabPage1.Controls.Add(this.grpPolygonMesh);
-            this.tabPage1.Controls.Add(this.pboxColor);
+            this.tabPage1.Controls.Add(this.groupBox2);
             resources.ApplyResources(this.tabPage1, "tabPage1");
             this.tabPage1.Name = "tabPage1";
             this.tabPage1.UseVisualStyleBackColor = true;
             this.tabPage2.Controls.Add(this.groupBox3);
             this.tabPage2.Controls.Add(this.groupBox7);
-            this.tabPage2.Controls.Add(this.checkBox4);
+            this.tabPage2.Controls.Add(this.chkShowGERegion);
             this.tabPage2.Controls.Add(this.chkShowGridlines);
             this.tabPage2.Controls.Add(this.label3);
             this.tabPage2.Controls.Add(this.ntxbElevationOffset);
@@ -654,7 +639,7 @@ namespace ZALBEZO
             base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnCancel;
             base.Controls.Add(this.tabControl1);
-            base.Controls.Add(this.button1);
+            base.Controls.Add(this.btnHelp);
             base.Controls.Add(this.btnCancel);
             base.Controls.Add(this.btnAccept);
             base.MaximizeBox = false;
@@ -663,7 +648,7 @@ namespace ZALBEZO
             base.ShowInTaskbar = false;
             this.groupBox3.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize) (this.pbxColor)).EndInit();
-            this.pboxColor.ResumeLayout(false);
+            this.groupBox2.ResumeLayout(false);
             this.groupBox7.ResumeLayout(false);
             this.groupBox7.PerformLayout();
             ((System.ComponentModel.ISupportInitialize) (this.numDeflectionAngle)).EndInit();
@@ -701,7 +686,7 @@ namespace ZALBEZO
                 // arguments gives an opaque colour. A component outside 0 to 255 throws and ends
                 // loading here.
                 this.pbxColor.BackColor = Color.FromArgb(int.Parse((string) profile.GetValue("GETerrainMesh", "MeshDefinedColorRed")), int.Parse((string) profile.GetValue("GETerrainMesh", "MeshDefinedColorGreen")), int.Parse((string) profile.GetValue("GETerrainMesh", "MeshDefinedColorBlue")));
-                this.checkBox4.Checked = bool.Parse((string) profile.GetValue("GETerrainMesh", "MeshShowInGE"));
+                this.chkShowGERegion.Checked = bool.Parse((string) profile.GetValue("GETerrainMesh", "MeshShowInGE"));
                 this.chkShowGridlines.Checked = bool.Parse((string) profile.GetValue("GETerrainMesh", "MeshShowGridLinesInGE"));
                 this.ntxbElevationOffset.DoubleValue = double.Parse((string) profile.GetValue("GETerrainMesh", "MeshElevationOffset"), Interface._cInfoEnUS);
                 this.ntxbMaxSegLength.DoubleValue = double.Parse((string) profile.GetValue("GETerrainMesh", "DatumCurveMaxSegLength"), Interface._cInfoEnUS);
@@ -733,10 +718,10 @@ namespace ZALBEZO
                 this.btnAccept.Text = Functions.GetTranslatedMessage(5, "");
                 this.btnCancel.Text = Functions.GetTranslatedMessage(6, "");
                 this.btnDefineColor.Text = Functions.GetTranslatedMessage(0x7e, "");
-                this.button1.Text = Functions.GetTranslatedMessage(8, "");
-                this.checkBox4.Text = Functions.GetTranslatedMessage(0xf2, "");
+                this.btnHelp.Text = Functions.GetTranslatedMessage(8, "");
+                this.chkShowGERegion.Text = Functions.GetTranslatedMessage(0xf2, "");
                 this.chkShowGridlines.Text = Functions.GetTranslatedMessage(0xf3, "");
-                this.pboxColor.Text = Functions.GetTranslatedMessage(0xf4, "");
+                this.groupBox2.Text = Functions.GetTranslatedMessage(0xf4, "");
                 this.groupBox3.Text = Functions.GetTranslatedMessage(0xf5, "");
                 this.groupBox7.Text = Functions.GetTranslatedMessage(160, "");
                 this.label12.Text = Functions.GetTranslatedMessage(0xa1, "");
@@ -798,9 +783,9 @@ namespace ZALBEZO
                 profile.SetValue("GETerrainMesh", "MeshDefinedColorRed", this.pbxColor.BackColor.R);
                 profile.SetValue("GETerrainMesh", "MeshDefinedColorGreen", this.pbxColor.BackColor.G);
                 profile.SetValue("GETerrainMesh", "MeshDefinedColorBlue", this.pbxColor.BackColor.B);
-                profile.SetValue("GETerrainMesh", "MeshShowInGE", this.checkBox4.Checked);
+                profile.SetValue("GETerrainMesh", "MeshShowInGE", this.chkShowGERegion.Checked);
                 // The checked state is stored even while the box is disabled, so the choice
-                // returns when checkBox4 is turned back on.
+                // returns when chkShowGERegion is turned back on.
                 profile.SetValue("GETerrainMesh", "MeshShowGridLinesInGE", this.chkShowGridlines.Checked);
                 profile.SetValue("GETerrainMesh", "MeshElevationOffset", this.ntxbElevationOffset.DoubleValue);
                 profile.SetValue("GETerrainMesh", "DatumCurveMaxSegLength", this.ntxbMaxSegLength.DoubleValue);
@@ -881,7 +866,7 @@ namespace ZALBEZO
         {
             set
             {
-                this.ntxbRotation.DoubleValue = (value * 180.0) / 3.1415926535897931;
+                this.ntxbRotation.DoubleValue = (value * 180.0) / Math.PI;
             }
         }
     }
