@@ -3,7 +3,7 @@ using Xunit;
 
 namespace ZALBEZO.Tests
 {
-    /// <summary>Issue #2: language files, number formatting, world files and the host's grids.</summary>
+    /// <summary>Language files, number formatting, world files and the host's grids.</summary>
     public class CoreTests
     {
         private static void ResetLanguage()

@@ -8,7 +8,7 @@ using Xunit;
 namespace ZALBEZO.Tests
 {
     /// <summary>
-    /// Coordinate systems and georeference parameters (issue #3): conversions through Interface,
+    /// Coordinate systems and georeference parameters: conversions through Interface,
     /// the edit-parameters, coordinate-system and two-point dialogs, the grid picker's filters
     /// and search over the grid data, and the .dgw file. AppConfig.cfg beside the dll is put back
     /// as it was after each test.

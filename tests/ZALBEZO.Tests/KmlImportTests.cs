@@ -9,7 +9,7 @@ using Xunit;
 
 namespace ZALBEZO.Tests
 {
-    /// <summary>Issue #6: import options and picking placemarks of a KML file.</summary>
+    /// <summary>Import options and picking placemarks of a KML file.</summary>
     public class KmlImportTests
     {
         private const string Kml22 =

@@ -9,7 +9,7 @@ using Xunit;
 namespace ZALBEZO.Tests
 {
     /// <summary>
-    /// Issue #8: the license checks, the license dialogs, key conversion, web notifications,
+    /// The license checks, the license dialogs, key conversion, web notifications,
     /// support mail, About, help and web pages, and the yes/no question.
     /// </summary>
     public class LicenseTests : IDisposable

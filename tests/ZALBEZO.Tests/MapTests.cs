@@ -12,7 +12,7 @@ using Xunit;
 namespace ZALBEZO.Tests
 {
     /// <summary>
-    /// Issue #4: the map georeference session, the map image of the placed drawing, and the
+    /// The map georeference session, the map image of the placed drawing, and the
     /// georeference-objects and grab-image dialogs. Each test starts without AppConfig.cfg and
     /// puts the file back as it was afterwards.
     /// </summary>

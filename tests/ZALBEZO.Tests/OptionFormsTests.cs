@@ -9,7 +9,7 @@ using Xunit;
 namespace ZALBEZO.Tests
 {
     /// <summary>
-    /// The option dialogs of issue #7 that answer the host with a Lisp list (export image,
+    /// The option dialogs that answer the host with a Lisp list (export image,
     /// profile, cross sections, their annotations, contour lines and labels, slope analysis,
     /// placemark block). All but the contour labels and the placemark block sit behind a license
     /// check that refuses here, so those jobs are tried at the form. AppConfig.cfg beside the dll
