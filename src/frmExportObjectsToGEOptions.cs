@@ -1028,17 +1028,13 @@ namespace ZALBEZO
                 { }
             }
             //Define the colors of the type icon rendering labels and boxes
-            ColorType ctype = ColorType.ByObject;
             // Line, fill and point colours start as the object-colour mode with hidden swatches.
             // The label colour starts as a defined colour with a visible white swatch from the
             // designer. These captions replace the ones OpenMessageDoc set just before.
-            InitializeObjectColor(lblLineColor, pboxLineColor, ctype);
-            ctype = ColorType.ByObject;
-            InitializeObjectColor(lblFillColor, pboxFillColor, ctype);
-            ctype = ColorType.ByObject;
-            InitializeObjectColor(lblPointColor, pboxPointColor, ctype);
-            ctype = ColorType.Defined;
-            InitializeObjectColor(lblTagColor, pboxTagColor, ctype);
+            InitializeObjectColor(lblLineColor, pboxLineColor, ColorType.ByObject);
+            InitializeObjectColor(lblFillColor, pboxFillColor, ColorType.ByObject);
+            InitializeObjectColor(lblPointColor, pboxPointColor, ColorType.ByObject);
+            InitializeObjectColor(lblTagColor, pboxTagColor, ColorType.Defined);
         }//End InitDefaultPlacemarkIcon
 
         //Set the appropriate controls according to object color type
@@ -1105,18 +1101,18 @@ namespace ZALBEZO
             // Alpha scales the opacity percentage onto 0 to 255, and the byte cast drops the
             // fraction: 100 gives 255, and 50 gives 127.5, so 127.
             _sLispString += "(" + pboxLineColor.BackColor.R + " " + pboxLineColor.BackColor.G + " " + pboxLineColor.BackColor.B
-              + " " + (byte)((decimal)numLineOpacity.Value / 100 * 255) + ") ";
+              + " " + (byte)(numLineOpacity.Value / 100 * 255) + ") ";
             _sLispString += chkFillPolygon.Checked == true ? "1 " : "0 ";
             _sLispString += (int)(ColorType)lblFillColor.Tag + " ";
             _sLispString += "(" + pboxFillColor.BackColor.R + " " + pboxFillColor.BackColor.G + " " + pboxFillColor.BackColor.B
-              + " " + (byte)((decimal)numFillOpacity.Value / 100 * 255) +  ") ";
+              + " " + (byte)(numFillOpacity.Value / 100 * 255) +  ") ";
 
             // Numbers are formatted with Interface._cInfoEnUS rather than the current culture, so
             // the decimal separator does not follow the user's regional settings.
             // LoadConfiguration parses with the same object.
             _sLispString += numPointScale.Value.ToString(Interface._cInfoEnUS) + " ";
             _sLispString += "(" + pboxPointColor.BackColor.R + " " + pboxPointColor.BackColor.G + " " + pboxPointColor.BackColor.B
-              + " " + (byte)((decimal)numPointOpacity.Value / 100 * 255) + ") ";
+              + " " + (byte)(numPointOpacity.Value / 100 * 255) + ") ";
             // Marker offsets are taken from the DoubleValue of the numeric text boxes, not from
             // their text.
             _sLispString += ntxbPointInsX.DoubleValue.ToString(Interface._cInfoEnUS) + " ";
@@ -1142,7 +1138,7 @@ namespace ZALBEZO
             _sLispString += (int)(ColorType)lblPointColor.Tag + " ";
             _sLispString += numTagScale.Value.ToString(Interface._cInfoEnUS) + " ";
             _sLispString += "(" + pboxTagColor.BackColor.R + " " + pboxTagColor.BackColor.G + " " + pboxTagColor.BackColor.B
-              + " " + (byte)((decimal)numTagOpacity.Value / 100 * 255) + ") ";
+              + " " + (byte)(numTagOpacity.Value / 100 * 255) + ") ";
             _sLispString += (int)(ColorType)lblTagColor.Tag + " ";
             // Writes 1 for one shared name and description, 0 when rbtnSetPMNameAsPtHandle is
             // chosen. The two quoted strings after it are sent in both cases.
@@ -1179,7 +1175,7 @@ namespace ZALBEZO
         }//End btnSelectPointIcon_Click
 
         //Sets the color settings
-        void btnSelectObjectColor_Click(Label lblName, PictureBox pboxColor)
+        void SelectObjectColor(Label lblName, PictureBox pboxColor)
         {
             // Shared by the four colour buttons. The picked mode goes through
             // InitializeObjectColor, and only a defined colour also sets the swatch's BackColor.
@@ -1199,29 +1195,29 @@ namespace ZALBEZO
                     pboxColor.Visible = false;
                 }
             }
-        }//End btnSelectObjectColor_Click
+        }//End SelectObjectColor
 
         /// <summary>
         /// Each colour button passes its own label and swatch pair to the shared picker handler.
         /// </summary>
         void btnDefineLineColor_Click(object sender, EventArgs e)
         {
-            btnSelectObjectColor_Click(lblLineColor, pboxLineColor);
+            SelectObjectColor(lblLineColor, pboxLineColor);
         }
 
         void btnDefineFillColor_Click(object sender, EventArgs e)
         {
-            btnSelectObjectColor_Click(lblFillColor, pboxFillColor);
+            SelectObjectColor(lblFillColor, pboxFillColor);
         }
 
         void btnDefinePointColor_Click(object sender, EventArgs e)
         {
-            btnSelectObjectColor_Click(lblPointColor, pboxPointColor);
+            SelectObjectColor(lblPointColor, pboxPointColor);
         }
 
         void btnDefineTagColor_Click(object sender, EventArgs e)
         {
-            btnSelectObjectColor_Click(lblTagColor, pboxTagColor);
+            SelectObjectColor(lblTagColor, pboxTagColor);
         }
 
         void rbtnSetSamePMName_CheckedChanged(object sender, EventArgs e)

@@ -251,7 +251,7 @@ namespace ZALBEZO
                 // user's culture.
                 ntxbMaxSegLength.DoubleValue = double.Parse((string)cProfile.GetValue("GEGrabImage", "ImageClipCurveMaxSegLength"), Interface._cInfoEnUS);
                 numDeflectionAngle.Value = decimal.Parse((string)cProfile.GetValue("GEGrabImage", "ImageClipMaxDefAngle"), Interface._cInfoEnUS);
-                // An index outside 0 to 3 throws, which ends the load through the catch.
+                // An index outside -1 to 3 throws, which ends the load through the catch.
                 cboImageRes.SelectedIndex = int.Parse((string)cProfile.GetValue("GEGrabImage", "ImageResolution"), Interface._cInfoEnUS);
                 numMargin.Value = decimal.Parse((string)cProfile.GetValue("GEGrabImage", "ImageMarginPercent"), Interface._cInfoEnUS);
                 chkSaveGeoParamsToDWG.Checked = bool.Parse((string)cProfile.GetValue("GEGrabImage", "ImageSaveGeoparamsInDWG"));
@@ -288,10 +288,8 @@ namespace ZALBEZO
         }
 
         /// <summary>
-        /// Required method for Designer support - do not modify
-        /// the contents of this method with the code editor.
+        /// Clean up any resources being used.
         /// </summary>
-        /// 
         protected override void Dispose( bool disposing )
         {
             // Only managed components are released when disposing is true; the base form then
