@@ -388,7 +388,7 @@ namespace ZALBEZO
         }
 
         /// <summary>
-        /// Shows the Google Earth modal window
+        /// Shows the Google Earth window
         /// </summary>
         [ComVisible(true)]
         public void CE_ShowGE()
@@ -420,7 +420,7 @@ namespace ZALBEZO
 
             GEPlugin.KmlCameraCoClass cam = this.GetKmlCamera(xUTM, yUTM, wView, hView);
 
-            if (SetKmlCameraUTM(cam, intHwnd, waitSeconds, displayMessage == 1))
+            if (SetKmlCamera(cam, intHwnd, waitSeconds, displayMessage == 1))
             {
                 return 1;
             }
@@ -444,7 +444,7 @@ namespace ZALBEZO
             GEPlugin.KmlCameraCoClass cam = (GEPlugin.KmlCameraCoClass)this._fGE.m_ge.getView().copyAsCamera(
                 this._fGE.m_ge.ALTITUDE_RELATIVE_TO_GROUND);
 
-            // change lat long to (dst_x, dst_y)
+            // set the target latitude and longitude
             cam.setLatitude(lat);
             cam.setLongitude(lon);
 
@@ -477,7 +477,7 @@ namespace ZALBEZO
             return cam;
         }
 
-        private bool SetKmlCameraUTM(GEPlugin.KmlCameraCoClass cam, int intHwnd, int waitSeconds,
+        private bool SetKmlCamera(GEPlugin.KmlCameraCoClass cam, int intHwnd, int waitSeconds,
                                      bool displayMessage)
         {
 
@@ -605,7 +605,7 @@ namespace ZALBEZO
 
             var cam = this.GetKmlCameraLL(longitude, latitude, degwView, deghView);
 
-            if (SetKmlCameraUTM(cam, intHwnd, waitSeconds, displayMessage == 1))
+            if (SetKmlCamera(cam, intHwnd, waitSeconds, displayMessage == 1))
             {
                 return 1;
             }
@@ -624,7 +624,7 @@ namespace ZALBEZO
             GEPlugin.KmlCameraCoClass cam = ((GEPlugin.KmlCameraCoClass)this._fGE.m_ge.getView().copyAsCamera(
                 this._fGE.m_ge.ALTITUDE_RELATIVE_TO_GROUND));
 
-            // change lat long to (dst_x, dst_y)
+            // set the target latitude and longitude
             cam.setLatitude(latitude);
             cam.setLongitude(longitude);
 
@@ -702,7 +702,7 @@ namespace ZALBEZO
         }
 
         /// <summary>
-        /// Checks if UTM projection parameters are defined, otherwise shows error, 
+        /// Checks if UTM projection parameters are defined, otherwise throws, 
         /// this will force to call CE_DefineUTM before using other functions
         /// </summary>
         public void CheckUTMGPS()
@@ -772,10 +772,7 @@ namespace ZALBEZO
             this.UTMtoLL(xUTM, yUTM, ref longitude, ref latitude);
 
             // get Ground lon long from GE
-            double groundAltitude =
-                this._fGE.m_ge.getGlobe().getGroundAltitude(latitude, longitude);
-
-            return groundAltitude / _scaleFactor;
+            return this._fGE.m_ge.getGlobe().getGroundAltitude(latitude, longitude) / _scaleFactor;
         }
 
         [ComVisible(true)]
@@ -791,19 +788,19 @@ namespace ZALBEZO
             this.UTMtoLL(xUTM, yUTM, ref longitude, ref latitude);
 
             // get view screen coordinates for xUTM, yUTM
-            KmlVec2CoClass projections =
+            KmlVec2CoClass screenPt =
                 (KmlVec2CoClass)this._fGE.m_ge.getView().project(latitude, longitude, 0, this._fGE.m_ge.ALTITUDE_CLAMP_TO_GROUND);
 
             // A null projection is reported as an exception carrying a translated message.
-            if (projections == null)
+            if (screenPt == null)
             {
                 throw new Exception(Functions.GetTranslatedMessage(498, "Error getting projection vector."));
             }
 
             // get ground from GE
             GEHitTestResultCoClass htr = (GEHitTestResultCoClass)this._fGE.m_ge.getView().hitTest(
-                (float)projections.getX(), (ushort)this._fGE.m_ge.UNITS_PIXELS,
-                (float)projections.getY(), (ushort)this._fGE.m_ge.UNITS_PIXELS,
+                (float)screenPt.getX(), (ushort)this._fGE.m_ge.UNITS_PIXELS,
+                (float)screenPt.getY(), (ushort)this._fGE.m_ge.UNITS_PIXELS,
                 (ushort)this._fGE.m_ge.HIT_TEST_TERRAIN);
 
             //if a result isn't found 
@@ -812,17 +809,14 @@ namespace ZALBEZO
                 return 0;
             }
 
-            double groundAltitude = htr.getAltitude();
-
-            return groundAltitude / _scaleFactor;
+            return htr.getAltitude() / _scaleFactor;
         }
 
         public double GetGroundAltitude(double latitude, double longitude)
         {
             // Takes degrees directly and returns drawing units; no plugin check is made here, so
             // _fGE must already be initialized.
-            double gAltitude = this._fGE.m_ge.getGlobe().getGroundAltitude(latitude, longitude);
-            return gAltitude / _scaleFactor;
+            return this._fGE.m_ge.getGlobe().getGroundAltitude(latitude, longitude) / _scaleFactor;
         }
 
         [ComVisible(true)]
@@ -1093,26 +1087,26 @@ namespace ZALBEZO
 
             // Export dialog without host lists; it uses the same Basic license check and the same
             // parenting as the import dialog.
-            frmExportObjectsToGEOptions frmImport = new frmExportObjectsToGEOptions();
+            frmExportObjectsToGEOptions frmExport = new frmExportObjectsToGEOptions();
 
             if (intHwnd == -1)
             {
-                frmImport.TopMost = true;
-                frmImport.BringToFront();
-                frmImport.ShowDialog();
+                frmExport.TopMost = true;
+                frmExport.BringToFront();
+                frmExport.ShowDialog();
             }
             else
             {
                 Form frm = new frmWrapper();
                 frm.Show(GetAcadWindow(intHwnd));
                 frm.Visible = false;
-                frmImport.ShowDialog(frm);
+                frmExport.ShowDialog(frm);
                 frm.Close();
             }
 
-            if (frmImport.DialogResult == DialogResult.OK)
+            if (frmExport.DialogResult == DialogResult.OK)
             {
-                return frmImport.LispString;
+                return frmExport.LispString;
             }
             return "";
         }
@@ -1177,7 +1171,6 @@ namespace ZALBEZO
         /// <summary>
         /// shows a form to import an georeferenced image from GE
         /// containing an image imageUrl, and the lat long of the corners
-        /// as AutoCAD Points, Lines, Polylines, Polyface meshes , or blocks
         /// </summary>
         public string CE_ImportImageFromGEOptions(int intHwnd)
         {
@@ -1521,7 +1514,7 @@ namespace ZALBEZO
         [ComVisible(true)]
         public string CE_SelectPlacemarkBlock(int intHwnd)
         {
-            // No license check is made here, unlike the other option dialogs.
+            // No license check is made here, unlike most other option dialogs.
             frmSelectPlacemarkBlock frm = new frmSelectPlacemarkBlock();
 
             if (intHwnd == -1)
@@ -1617,41 +1610,41 @@ namespace ZALBEZO
             Bitmap b = this._fGE.ScreenGrab();
 
             //get longitude, latitude
-            GEHitTestResultCoClass urHit = (GEHitTestResultCoClass)this._fGE.m_ge.getView().hitTest(
-                (float)0, (ushort)this._fGE.m_ge.UNITS_PIXELS,
+            GEHitTestResultCoClass cornerHit = (GEHitTestResultCoClass)this._fGE.m_ge.getView().hitTest(
+                0, (ushort)this._fGE.m_ge.UNITS_PIXELS,
                 (float)(this._fGE.ViewHeight), (ushort)this._fGE.m_ge.UNITS_PIXELS,
                 (ushort)this._fGE.m_ge.HIT_TEST_GLOBE);
 
             // The first hit test uses the pixel at column 0 on row ViewHeight, and the second uses
             // the same row at column ViewWidth; a hit that misses the globe raises an exception.
-            if (urHit == null)
+            if (cornerHit == null)
             {
                 throw new Exception(Functions.GetTranslatedMessage(500,
                                                                    "Error calculating screen corner coordinates."));
             }
 
-            double[] pt0 = this.WGS84toUTMArray(urHit.getLongitude(), urHit.getLatitude());
+            double[] pt0 = this.WGS84toUTMArray(cornerHit.getLongitude(), cornerHit.getLatitude());
 
             double x0 = pt0[0];
             double y0 = pt0[1];
 
-            urHit = (GEHitTestResultCoClass)this._fGE.m_ge.getView().hitTest(
+            cornerHit = (GEHitTestResultCoClass)this._fGE.m_ge.getView().hitTest(
                 (float)(this._fGE.ViewWidth), (ushort)this._fGE.m_ge.UNITS_PIXELS,
                 (float)(this._fGE.ViewHeight), (ushort)this._fGE.m_ge.UNITS_PIXELS,
                 (ushort)this._fGE.m_ge.HIT_TEST_GLOBE);
 
-            if (urHit == null)
+            if (cornerHit == null)
             {
                 throw new Exception(Functions.GetTranslatedMessage(500,
                                                                    "Error calculating screen corner coordinates."));
             }
 
-            double[] pt1 = this.WGS84toUTMArray(urHit.getLongitude(), urHit.getLatitude());
+            double[] pt1 = this.WGS84toUTMArray(cornerHit.getLongitude(), cornerHit.getLatitude());
 
             // dist and theta give, in drawing units, the length and angle of the edge between the
             // two sampled corners. Example: corners (1000, 2000) and (1300, 2400) give dist 500
             // and theta atan2(400, 300) ≈ 0.927 rad.
-            double dist = Math.Sqrt((double)(Math.Pow(pt1[0] - x0, 2) + Math.Pow(pt1[1] - y0, 2)));
+            double dist = Math.Sqrt(Math.Pow(pt1[0] - x0, 2) + Math.Pow(pt1[1] - y0, 2));
             double theta = Math.Atan2(pt1[1] - y0, pt1[0] - x0);
 
             if (convertToGrayScale == 1)
@@ -1749,7 +1742,7 @@ namespace ZALBEZO
                 // Modes follow ColorConvMode: 0 none, 1 black and white, 2 grayscale.
                 // Black-and-white mode, and grayscale on a black background, force the background
                 // to be replaced with white.
-                if (colorConv == 1 || (colorConv == 2 && backColor.ToArgb() == Color.Black.ToArgb()))
+                if (colorConv == (int)ColorConvMode.BlackAndWhite || (colorConv == (int)ColorConvMode.GrayScale && backColor.ToArgb() == Color.Black.ToArgb()))
                 {
                     newBackColor = Color.White;
                     changeBackground = true;
@@ -1848,7 +1841,7 @@ namespace ZALBEZO
                     // for each pixel ...
                     for (int j = 0; j < sourceData.Width; j++)
                     {
-                        t = (byte)(((int)sourcePtr[0] + (int)sourcePtr[1] + (int)sourcePtr[2]) / 3);
+                        t = (byte)((sourcePtr[0] + sourcePtr[1] + sourcePtr[2]) / 3);
 
                         sourcePtr[0] = t;
                         sourcePtr[1] = t;
@@ -1949,8 +1942,8 @@ namespace ZALBEZO
                             {
                                 // Luma weights applied to the B, G, R bytes. Example: B 100, G
                                 // 200, R 50 gives 11 + 118 + 15 = 144.
-                                t = (byte)(((int)sourcePtr[0] * 0.11) + ((int)sourcePtr[1] * 0.59) +
-                                            ((int)sourcePtr[2] * 0.3));
+                                t = (byte)((sourcePtr[0] * 0.11) + (sourcePtr[1] * 0.59) +
+                                            (sourcePtr[2] * 0.3));
                             }
 
                             sourcePtr[0] = t;
@@ -1995,12 +1988,12 @@ namespace ZALBEZO
         {
             try
             {
-                Process[] geprs = Process.GetProcessesByName("geplugin");
-                for (int i = geprs.Length - 1; i >= 0; i--)
+                Process[] gePluginProcesses = Process.GetProcessesByName("geplugin");
+                for (int i = gePluginProcesses.Length - 1; i >= 0; i--)
                 {
                     try
                     {
-                        geprs[i].Kill();
+                        gePluginProcesses[i].Kill();
                     }
                     catch
                     {
@@ -2034,12 +2027,12 @@ namespace ZALBEZO
                 // The plugin's class id is read from its ProgID key, and its InprocServer32
                 // default value then gives the DLL path; a missing ProgID key means the plugin is
                 // not registered, and the user is offered a download page.
-                RegistryKey rkKmlKey = Registry.ClassesRoot.OpenSubKey(
+                RegistryKey rkPluginKey = Registry.ClassesRoot.OpenSubKey(
                     "GEOptionsCoClass.GEOptionsCoClass" + "\\" + "CLSID");
 
                 //the 32 bit dll will be registered
 
-                if (rkKmlKey == null)
+                if (rkPluginKey == null)
                 {
                     DialogResult res = MessageBox.Show(
                         Functions.GetTranslatedMessage(502,
@@ -2062,15 +2055,15 @@ namespace ZALBEZO
                     return false;
                 }
 
-                string guid = (string)rkKmlKey.GetValue("");
-                rkKmlKey.Close();
+                string guid = (string)rkPluginKey.GetValue("");
+                rkPluginKey.Close();
 
                 // 32 bit dll registry
-                rkKmlKey =
+                rkPluginKey =
                     Registry.ClassesRoot.OpenSubKey(
                         "CLSID" + "\\" + guid + "\\" + "InprocServer32");
 
-                if (rkKmlKey == null)
+                if (rkPluginKey == null)
                 {
                     MessageBox.Show("CLSID " + Functions.GetTranslatedMessage(505, "key of class") +
                                     " 'GEOptionsCoClass' " + Functions.GetTranslatedMessage(506, "not found."),
@@ -2080,37 +2073,36 @@ namespace ZALBEZO
                 }
 
                 //geplugin.dll registered version
-                string dllPath = GetShortFile((string)rkKmlKey.GetValue(""));
+                string dllPath = GetShortFile((string)rkPluginKey.GetValue(""));
 
                 // The installed DLL's file version is compared with the one recorded in
                 // geversion.txt; a missing geversion.txt throws and ends in the error box with
                 // false.
                 FileVersionInfo fileVersion = FileVersionInfo.GetVersionInfo(dllPath);
                 string fileVer = fileVersion.FileVersion;
-                rkKmlKey.Close();
+                rkPluginKey.Close();
 
                 //interop dll in CAD-Earth directory
                 string interopPath = GetShortFile(Functions.GetAppPath()) + "\\Interop.GEPlugin.dll";
 
                 //check if current interop dll version  is different from GE installed version
                 //overwrite Interop file dll if versions don't match
-                string geVer = string.Empty;
-                geVer = File.ReadAllText(Functions.GetAppPath() + "\\geversion.txt");
+                string geVer = File.ReadAllText(Functions.GetAppPath() + "\\geversion.txt");
 
                 // On a mismatch, TlbImp is started to rebuild Interop.GEPlugin.dll for x86 with
                 // the strong-name key, and the new version is recorded at once; Process.Start does
                 // not wait for TlbImp to finish.
                 if (fileVer != geVer)
                 {
-                    string arg = Functions.GetAppPath() + "\\TlbImp.exe";
+                    string tlbImpPath = Functions.GetAppPath() + "\\TlbImp.exe";
                     string snkName = GetShortFile(Functions.GetAppPath() + "\\skeyapp.snk");
                     // Short paths are used because the arguments are joined with spaces and not
                     // quoted.
-                    string argum = "/out:" + interopPath + " /namespace:GEPlugin /machine:X86 /keyfile:" + snkName +
+                    string tlbImpArgs = "/out:" + interopPath + " /namespace:GEPlugin /machine:X86 /keyfile:" + snkName +
                                    " " +
                                    dllPath;
 
-                    ProcessStartInfo pi = new ProcessStartInfo(arg, argum);
+                    ProcessStartInfo pi = new ProcessStartInfo(tlbImpPath, tlbImpArgs);
 
 
                     Process.Start(pi);
@@ -2478,20 +2470,20 @@ namespace ZALBEZO
 
                 bool demo = (CE_IsEvaluationDemo() == 1);
 
-                string strLocal;
+                string notificationsTable;
 
                 if (GetLang() == "es")
                 {
-                    strLocal = "notificationsES";
+                    notificationsTable = "notificationsES";
                 }
                 else
                 {
-                    strLocal = "notifications";
+                    notificationsTable = "notifications";
                 }
 
                 // Spanish reads notificationsES; rows are ordered by descending ID, so Rows[0] is
                 // the latest alert.
-                string queryString = "SELECT ID FROM " + strLocal + " WITH(NOLOCK) WHERE alert='True' ORDER BY ID DESC";
+                string queryString = "SELECT ID FROM " + notificationsTable + " WITH(NOLOCK) WHERE alert='True' ORDER BY ID DESC";
 
                 SqlDataAdapter sda;
 
@@ -2517,7 +2509,7 @@ namespace ZALBEZO
 
                     if (ValidMessage(IDMsg))
                     {
-                        frmNotification frm = new frmNotification(demo, strLocal);
+                        frmNotification frm = new frmNotification(demo, notificationsTable);
                         if (intHwnd == -1)
                         {
                             frm.TopMost = true;
@@ -2580,8 +2572,7 @@ namespace ZALBEZO
         {
             // Wraps a raw host window handle so it can own Windows Forms dialogs; the int is
             // widened to an IntPtr.
-            var window = new WindowWrapper(new IntPtr(intHwnd));
-            return window;
+            return new WindowWrapper(new IntPtr(intHwnd));
         }
 
         public void SelectGridDatum()
@@ -2791,7 +2782,7 @@ namespace ZALBEZO
                 return null;
             }
             string wFileContent = File.ReadAllText(wFileName);
-            char[] chars = new char[3] { (char)13, (char)10, (char)9 };
+            char[] chars = new char[3] { '\r', '\n', '\t' };
             string[] textParams = wFileContent.Split(chars, StringSplitOptions.RemoveEmptyEntries);
 
             if (textParams.Length == 0 || textParams.Length < 6)
@@ -3336,10 +3327,8 @@ namespace ZALBEZO
                 return null;
             }
 
-            double[] imgterr = _frmGeoRefDWG.GetPolygonImage(zoomLevel,
-                                                             fileName, convertToGrayScale, imageFormat, marginPercent);
-
-            return imgterr;
+            return _frmGeoRefDWG.GetPolygonImage(zoomLevel,
+                                                 fileName, convertToGrayScale, imageFormat, marginPercent);
         }
 
         public void CE_SupportChat(int intHwnd)
@@ -3360,19 +3349,19 @@ namespace ZALBEZO
 
             // 0 to 3 select a ServiceProvider, and 0 to 2 an ImageMode (0 Satellite, 1 Map, 2
             // Hybrid); any other code returns 0 without changing the form.
-            if (serviceProvider == 0)
+            if (serviceProvider == (int)ServiceProvider.Google)
             {
                 prov = ServiceProvider.Google;
             }
-            else if (serviceProvider == 1)
+            else if (serviceProvider == (int)ServiceProvider.Bing)
             {
                 prov = ServiceProvider.Bing;
             }
-            else if (serviceProvider == 2)
+            else if (serviceProvider == (int)ServiceProvider.Yahoo)
             {
                 prov = ServiceProvider.Yahoo;
             }
-            else if (serviceProvider == 3)
+            else if (serviceProvider == (int)ServiceProvider.Ovi)
             {
                 prov = ServiceProvider.Ovi;
             }
@@ -3383,15 +3372,15 @@ namespace ZALBEZO
 
             ImageMode mode;
 
-            if (imageMode == 0)
+            if (imageMode == (int)ImageMode.Satellite)
             {
                 mode = ImageMode.Satellite;
             }
-            else if (imageMode == 1)
+            else if (imageMode == (int)ImageMode.Map)
             {
                 mode = ImageMode.Map;
             }
-            else if (imageMode == 2)
+            else if (imageMode == (int)ImageMode.Hybrid)
             {
                 mode = ImageMode.Hybrid;
             }
@@ -3810,10 +3799,10 @@ namespace ZALBEZO
 
             geLinearRing geLinRing = new geLinearRing(geCoordsList);
             geOuterBoundaryIs geOutB = new geOuterBoundaryIs(geLinRing);
-            gePolygon geLine = new gePolygon(geOutB);
-            geLine.Tessellate = true;
+            gePolygon gePoly = new gePolygon(geOutB);
+            gePoly.Tessellate = true;
 
-            gePlmrk.Geometry = geLine;
+            gePlmrk.Geometry = gePoly;
 
             gePlmrk.StyleUrl = "#" + styleName;
             gePlmrk.Name = polygonName;
@@ -3908,7 +3897,7 @@ namespace ZALBEZO
 
             geLookat.Altitude = cam.getAltitude();
 
-            ((geFeature)this._m_geKmlDom).LookAt = geLookat;
+            this._m_geKmlDom.LookAt = geLookat;
         }
 
         [ComVisible(true)]
@@ -4041,7 +4030,7 @@ namespace ZALBEZO
         {
             // Same as CE_NewKmlGEDoc, plus a document description.
             CE_NewKmlGEDoc(docName);
-            ((geFeature)this._m_geKmlDom).Description = description;
+            this._m_geKmlDom.Description = description;
         }
 
         /// <summary>
