@@ -77,10 +77,10 @@ namespace ZALBEZO.datumDataSet6TableAdapters
             {
                 table.Clear();
             }
-            datumDataSet6 file = new datumDataSet6();
-            file.ReadXml(Functions.GetAppPath() + "\\datums.xml", XmlReadMode.IgnoreSchema);
-            table.Merge(file.Tables[table.TableName]);
-            return file.Tables[table.TableName].Rows.Count;
+            datumDataSet6 dataSet = new datumDataSet6();
+            dataSet.ReadXml(Functions.GetAppPath() + "\\datums.xml", XmlReadMode.IgnoreSchema);
+            table.Merge(dataSet.Tables[table.TableName]);
+            return dataSet.Tables[table.TableName].Rows.Count;
         }
     }
 

@@ -397,7 +397,7 @@ namespace ZALBEZO
             }
             else
             {
-                this.SaveGeoRefToRegistry();
+                this.SaveGeoRefToConfig();
                 this.DialogResult = DialogResult.OK;
                 base.Close();
             }
@@ -450,7 +450,7 @@ namespace ZALBEZO
         /// application folder. The EPSG code is not written here, and any exception is caught and
         /// ignored, so Accept still closes even when the write fails.
         /// </summary>
-        private void SaveGeoRefToRegistry()
+        private void SaveGeoRefToConfig()
         {
             try
             {
@@ -482,7 +482,7 @@ namespace ZALBEZO
             arrFileLines[1] = this.ntxbYOffset.DoubleValue;
             arrFileLines[2] = this.ntxbRotation.DoubleValue;
             arrFileLines[3] = this.ntxbScaleFactor.DoubleValue;
-            arrFileLines[4] = (double)this.m_EPSG;
+            arrFileLines[4] = this.m_EPSG;
             Functions.SaveGeoRefParams(arrFileLines);
         }
 
@@ -501,13 +501,13 @@ namespace ZALBEZO
             frm_dialog.FilterIndex = 1;
             if (frm_dialog.ShowDialog(this) == DialogResult.OK)
             {
-                string[] ams;
+                string[] lines;
                 double d;
-                double[] afl = new double[5];
+                double[] geoParams = new double[5];
                 // Only the first five lines are read; any later lines are ignored, and a file
                 // shorter than five lines is rejected before any field changes.
-                ams = File.ReadAllLines(frm_dialog.FileName);
-                if (ams.Length<5)
+                lines = File.ReadAllLines(frm_dialog.FileName);
+                if (lines.Length<5)
                 {
                     MessageBox.Show(Functions.GetTranslatedMessage(0x299, "Invalid geoparameter file."), "CAD-Earth", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
@@ -517,14 +517,14 @@ namespace ZALBEZO
                 // values and a file is never half applied.
                 for (int i = 0; i<5; i++)
                 {
-                    if (!double.TryParse(ams[i], out d))
+                    if (!double.TryParse(lines[i], out d))
                     {
                         MessageBox.Show(Functions.GetTranslatedMessage(0x299, "Invalid geoparameter file."), "CAD-Earth", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         return;
                     }
-                    afl[i] = d;
+                    geoParams[i] = d;
                 }
-                this.SetGeoRefParams(afl);
+                this.SetGeoRefParams(geoParams);
             }
         }
 

@@ -34,10 +34,9 @@ namespace ZALBEZO
         {
             frmUTMZoneCalc frmZoneUTMCalc = new frmUTMZoneCalc();
 
-            DialogResult frmRes = frmZoneUTMCalc.ShowDialog(this);
             // The zone is copied only on OK. Assigning Value raises numUTMZone_ValueChanged, which
             // recomputes the grid name and EPSG code.
-            if (frmRes == DialogResult.OK)
+            if (frmZoneUTMCalc.ShowDialog(this) == DialogResult.OK)
                 numUTMZone.Value = frmZoneUTMCalc._utmZone;
         }
 

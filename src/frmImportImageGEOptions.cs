@@ -52,10 +52,10 @@ namespace ZALBEZO
 
         private void btnAccept_Click(object sender, EventArgs e)
         {
-            string srtFileName = "";
+            string strFileName = "";
 
             // Only the choose-where-to-save option opens a file dialog; with automatic saving
-            // srtFileName stays empty and the list begins with "".
+            // strFileName stays empty and the list begins with "".
             if (rbtnSaveImage.Checked == true)
             {
                 //show the dialog to choose where to save the image
@@ -80,7 +80,7 @@ namespace ZALBEZO
                 saveFileDialog.FilterIndex = 1;
                 if (saveFileDialog.ShowDialog(this) == DialogResult.OK)
                 {
-                    srtFileName = saveFileDialog.FileName;
+                    strFileName = saveFileDialog.FileName;
                 }
                 else
                 {
@@ -97,7 +97,7 @@ namespace ZALBEZO
             LispString = "(";
             // Backslashes become forward slashes, so C:\maps\a.jpeg is written as "C:/maps/a.jpeg"
             // and no backslash reaches the quoted string.
-            LispString += "\"" + srtFileName.Replace('\\', '/') + "\"";
+            LispString += "\"" + strFileName.Replace('\\', '/') + "\"";
             LispString += (rbtnImageCaptureColor.Checked ? " 1" : " 0");
             LispString += " \"" + cboImageFormat.Text + "\"";
             LispString += " " + cboImageRes.SelectedIndex.ToString();

@@ -35,8 +35,8 @@ namespace ZALBEZO
             this.numIdDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.strGridDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.qryGridsBindingSource = new System.Windows.Forms.BindingSource(this.components);
-            this.pelteLinDataSetBindingSource = new System.Windows.Forms.BindingSource(this.components);
-            this.pelteLinDataSet = new ZALBEZO.datumDataSet6();
+            this.datumDataSetBindingSource = new System.Windows.Forms.BindingSource(this.components);
+            this.datumDataSet = new ZALBEZO.datumDataSet6();
             this.comboBox1 = new System.Windows.Forms.ComboBox();
             this.btnAccept = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
@@ -49,8 +49,8 @@ namespace ZALBEZO
             this.btnSearch = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.qryGridsBindingSource)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pelteLinDataSetBindingSource)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pelteLinDataSet)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.datumDataSetBindingSource)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.datumDataSet)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.qryCountriesBindingSource)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.qryCountriesBindingSource1)).BeginInit();
             this.SuspendLayout();
@@ -104,17 +104,17 @@ namespace ZALBEZO
             // qryGridsBindingSource
             // 
             // 
-            // pelteLinDataSetBindingSource
+            // datumDataSetBindingSource
             // 
-            this.pelteLinDataSetBindingSource.DataSource = this.pelteLinDataSet;
-            this.pelteLinDataSetBindingSource.Position = 0;
-            this.qryGridsBindingSource.DataSource = this.pelteLinDataSetBindingSource;
+            this.datumDataSetBindingSource.DataSource = this.datumDataSet;
+            this.datumDataSetBindingSource.Position = 0;
+            this.qryGridsBindingSource.DataSource = this.datumDataSetBindingSource;
             this.qryGridsBindingSource.DataMember = "qryGrids";
             // 
-            // pelteLinDataSet
+            // datumDataSet
             // 
-            this.pelteLinDataSet.DataSetName = "datumDataSet6";
-            this.pelteLinDataSet.SchemaSerializationMode = System.Data.SchemaSerializationMode.IncludeSchema;
+            this.datumDataSet.DataSetName = "datumDataSet6";
+            this.datumDataSet.SchemaSerializationMode = System.Data.SchemaSerializationMode.IncludeSchema;
             // 
             // comboBox1
             // 
@@ -153,7 +153,7 @@ namespace ZALBEZO
             // qryCountriesBindingSource
             // 
             this.qryCountriesBindingSource.DataMember = "qryCountries";
-            this.qryCountriesBindingSource.DataSource = this.pelteLinDataSet;
+            this.qryCountriesBindingSource.DataSource = this.datumDataSet;
             // 
             // qryCountriesTableAdapter
             // 
@@ -162,7 +162,7 @@ namespace ZALBEZO
             // qryCountriesBindingSource1
             // 
             this.qryCountriesBindingSource1.DataMember = "qryCountries";
-            this.qryCountriesBindingSource1.DataSource = this.pelteLinDataSet;
+            this.qryCountriesBindingSource1.DataSource = this.datumDataSet;
             // 
             // txbSearch
             // 
@@ -198,8 +198,8 @@ namespace ZALBEZO
             this.Load += new System.EventHandler(this.frmSelectGridDatum_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.qryGridsBindingSource)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pelteLinDataSetBindingSource)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pelteLinDataSet)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.datumDataSetBindingSource)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.datumDataSet)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.qryCountriesBindingSource)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.qryCountriesBindingSource1)).EndInit();
             this.ResumeLayout(false);
@@ -214,8 +214,8 @@ namespace ZALBEZO
         private System.Windows.Forms.Button btnAccept;
         private System.Windows.Forms.Button btnCancel;
         private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.BindingSource pelteLinDataSetBindingSource;
-        private datumDataSet6 pelteLinDataSet;
+        private System.Windows.Forms.BindingSource datumDataSetBindingSource;
+        private datumDataSet6 datumDataSet;
         private System.Windows.Forms.BindingSource qryGridsBindingSource;
         private ZALBEZO.datumDataSet6TableAdapters.qryGridsTableAdapter qryGridsTableAdapter;
         private System.Windows.Forms.BindingSource qryCountriesBindingSource;

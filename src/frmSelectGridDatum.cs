@@ -31,8 +31,8 @@ namespace ZALBEZO
             loadResourceLanguage();
             // Both tables must be filled here, before Load runs, because Load walks the
             // qryCountries rows and looks up the saved grid in qryGrids.
-            this.qryCountriesTableAdapter.Fill(this.pelteLinDataSet.qryCountries);
-            this.qryGridsTableAdapter.Fill(this.pelteLinDataSet.qryGrids);
+            this.qryCountriesTableAdapter.Fill(this.datumDataSet.qryCountries);
+            this.qryGridsTableAdapter.Fill(this.datumDataSet.qryGrids);
             m_HWND = intHwnd;
         }
         
@@ -47,7 +47,7 @@ namespace ZALBEZO
             comboBox1.Items.Add(new CountryItem("WGS84 (World)", -2));
             comboBox1.Items.Add(new CountryItem("SPCS (United States)", -3));
 
-            foreach (DataRow dr in this.pelteLinDataSet.qryCountries.Rows)
+            foreach (DataRow dr in this.datumDataSet.qryCountries.Rows)
             {
                 comboBox1.Items.Add(new CountryItem((string)dr["strCountry"], (int)dr["numCountry"]));
             }
@@ -248,8 +248,7 @@ namespace ZALBEZO
 
         private void txbSearch_KeyDown(object sender, KeyEventArgs e)
         {
-            // Key value 13 is Enter.
-            if (e.KeyValue == 13) 
+            if (e.KeyValue == (int)Keys.Enter) 
             {
                 perform_search();
             }
